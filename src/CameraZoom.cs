@@ -1,0 +1,86 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the camera from its gameplay position to a point near a focus, holds it there, then
+/// returns it to the same offset from the player. The default total run is 2 + 2 + 2 = 6 time
+/// units, after which it disables itself.
+/// </summary>
+public class CameraZoom : MonoBehaviour
+{
+	public Camera cameraUsed;
+	public Transform focus;
+	public Vector3 offset;
+	public float timeScale;
+	public float timeToZoomIn = 2f;
+	public float timeToZoomOut = 2f;
+	public float timeInZoom = 2f;
+	private float startTime;
+	private Vector3 startPosition;
+	private Vector3 startOffset;
+	private bool zoomOnPlayer;
+	private float currentTime;
+	private Transform cameraTransform;
+	private Transform playerTransform;
+	
+	private void Awake()
+	{
+		this.cameraTransform = this.cameraUsed.transform;
+	}
+	
+	private void OnEnable()
+	{
+		// The offset to the player is captured at enable time, so the camera ends up relative to
+		// wherever the player has moved during the zoom.
+		this.playerTransform = GameManager.Player.transform;
+		Time.timeScale = this.timeScale;
+		this.startOffset = this.cameraTransform.position - this.playerTransform.position;
+		// The gameplay camera is switched off so it does not fight this component over the camera
+		// position. OnDisable turns it back on.
+		GameplayCamera.Instance.enabled = false;
+		this.startTime = Time.realtimeSinceStartup;
+		this.startPosition = this.cameraTransform.position;
+		this.currentTime = 0f;
+		this.zoomOnPlayer = true;
+	}
+	
+	private void OnDisable()
+	{
+		if (GameplayCamera.Instance)
+		{
+			GameplayCamera.Instance.enabled = true;
+		}
+		if (this.cameraTransform)
+		{
+			this.cameraTransform.position = this.playerTransform.position + this.startOffset;
+		}
+	}
+	
+	private void LateUpdate()
+	{
+		// The elapsed counter decides when each phase ends. The Lerp factor comes from a separate
+		// start timestamp, and Vector3.Lerp clamps it to 1.
+		this.currentTime += InvokeHelper.DeltaTime;
+		Vector3 position;
+		if (this.zoomOnPlayer)
+		{
+			position = Vector3.Lerp(this.startPosition, this.focus.position + this.offset, (InvokeHelper.TotalTime - this.startTime) / this.timeToZoomIn);
+			if (this.currentTime > this.timeToZoomIn + this.timeInZoom)
+			{
+				this.zoomOnPlayer = false;
+				// The zoom-out starts from wherever the camera actually is, not from the focus
+				// point.
+				this.startPosition = this.cameraTransform.position;
+				this.startTime = Time.realtimeSinceStartup;
+			}
+		}
+		else
+		{
+			position = Vector3.Lerp(this.startPosition, this.playerTransform.position + this.startOffset, (InvokeHelper.TotalTime - this.startTime) / this.timeToZoomOut);
+		}
+		this.cameraTransform.position = position;
+		if (this.currentTime > this.timeToZoomIn + this.timeToZoomOut + this.timeInZoom)
+		{
+			base.enabled = false;
+		}
+	}
+}

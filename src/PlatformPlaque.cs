@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; the component only marks an object.
+/// </summary>
+public class PlatformPlaque : MonoBehaviour {
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Gives the headphone, then the boots, to players who have not collected them, based on how many
+/// recent runs are recorded. It only acts in History mode.
+/// </summary>
+public class PowerUpsGiver : MonoBehaviour
+{
+	[Serializable]
+	public class Config
+	{
+		public CameraZoom cameraZoom;
+		public string bonePath;
+	}
+	
+	private static PowerUpsGiver instance;
+	public PlayerMesh playerMesh;
+	public Transform easyPosition;
+	public PowerUpsGiver.Config headphone;
+	public PowerUpsGiver.Config boots;
+	public int gamesToGiveHeadphone = 3;
+	public int gamesToGiveBoots = 6;
+	/// <summary>
+	/// -1 means there is no pending power-up for this run. CanGivePowerUp and GivePowerUp rely on
+	/// this value.
+	/// </summary>
+	private float distance = -1f;
+	private Platform.InteractionObject type;
+	
+	private static PowerUpsGiver Instance
+	{
+		get
+		{
+			if (!PowerUpsGiver.instance)
+			{
+				PowerUpsGiver.instance = (PowerUpsGiver)UnityEngine.Object.FindObjectOfType(typeof(PowerUpsGiver));
+			}
+			if (!PowerUpsGiver.instance)
+			{
+				Debug.LogError("PowerUpsGiver not loaded");
+			}
+			return PowerUpsGiver.instance;
+		}
+	}
+	
+	private void Awake()
+	{
+		GameCycle.OnGameInit += new Action<GameMode>(this.OnGameInit);
+		GameManager.OnHeadphoneCollected += new Action(this.OnHeadphoneCollected);
+		GameManager.OnBootsCollected += new Action(this.OnBootsCollected);
+	}
+	
+	private void OnDestroy()
+	{
+		GameCycle.OnGameInit -= new Action<GameMode>(this.OnGameInit);
+		GameManager.OnHeadphoneCollected -= new Action(this.OnHeadphoneCollected);
+		GameManager.OnBootsCollected -= new Action(this.OnBootsCollected);
+	}
+	
+	private void OnGameInit(GameMode gameMode)
+	{
+		if (GameMode.History != gameMode)
+		{
+			return;
+		}
+		this.distance = -1f;
+		if (!Profile.HeadphoneCollected)
+		{
+			// With more runs recorded than the threshold, the power-up is placed at once at the
+			// easy position. With exactly the threshold, a distance (the median) is stored for
+			// later placement.
+			if (Profile.LatestDistances.Count > this.gamesToGiveHeadphone)
+			{
+				this.GivePowerUpOnEasyPosition(Platform.InteractionObject.Headphone);
+			}
+			else if (Profile.LatestDistances.Count == this.gamesToGiveHeadphone)
+			{
+				this.type = Platform.InteractionObject.Headphone;
+				this.distance = this.GetMedian(Profile.LatestDistances);
+			}
+		}
+		else if (!Profile.BootsCollected)
+		{
+			if (Profile.LatestDistances.Count > this.gamesToGiveBoots)
+			{
+				this.GivePowerUpOnEasyPosition(Platform.InteractionObject.Boots);
+			}
+			else if (Profile.LatestDistances.Count == this.gamesToGiveBoots)
+			{
+				this.type = Platform.InteractionObject.Boots;
+				this.distance = this.GetMedian(Profile.LatestDistances);
+			}
+		}
+	}
+	
+	private void OnHeadphoneCollected()
+	{
+		this.headphone.cameraZoom.focus = this.playerMesh.GetBone(this.headphone.bonePath);
+		this.headphone.cameraZoom.enabled = true;
+	}
+	
+	private void OnBootsCollected()
+	{
+		this.boots.cameraZoom.focus = this.playerMesh.GetBone(this.boots.bonePath);
+		this.boots.cameraZoom.enabled = true;
+	}
+	
+	private void GivePowerUpOnEasyPosition(Platform.InteractionObject obj)
+	{
+		this.type = obj;
+		PowerUpsGiver.GivePowerUp(this.easyPosition.position);
+	}
+	
+	/// <summary>
+	/// Sorts the given list in place, so the caller's list order changes. Examples: 1,2,3,4 gives
+	/// index 2, (3 + 2) * 0.5 = 2.5; 1,3,5 gives 3. An empty list would index out of range.
+	/// </summary>
+	private float GetMedian(List<int> values)
+	{
+		values.Sort();
+		int num = Mathf.FloorToInt((float)values.Count * 0.5f);
+		return (float)((values.Count % 2 != 0) ? values[num] : ((values[num] + values[num - 1]) * 0.5f));
+	}
+	
+	public static bool CanGivePowerUp(out float distance)
+	{
+		distance = PowerUpsGiver.Instance.distance;
+		return PowerUpsGiver.Instance.distance != -1f;
+	}
+	
+	public static void GivePowerUp(Vector3 position)
+	{
+		// The power-up spawns 15 units above the given point.
+		position.y += 15f;
+		GameObject gameObject = null;
+		switch (PowerUpsGiver.Instance.type)
+		{
+		case Platform.InteractionObject.Headphone:
+			gameObject = PlatformObjectManager.GetPrefab(Platform.InteractionObject.Headphone);
+			break;
+		case Platform.InteractionObject.Boots:
+			gameObject = PlatformObjectManager.GetPrefab(Platform.InteractionObject.Boots);
+			break;
+		}
+		Spawner.Spawn(gameObject, position, gameObject.transform.rotation, GameManager.Storage);
+		// Clearing the distance means the pending power-up is placed at most once per run.
+		PowerUpsGiver.Instance.distance = -1f;
+	}
+}
