@@ -43,6 +43,7 @@ public class MoveController : MonoBehaviour {
 		GameCycle.OnGameInit += OnGameInit;
 		GameCycle.OnGameModeChanged += OnGameModeChanged;
 		GameCycle.OnGameReset += OnGameReset;
+		GameCycle.OnGameOver += OnGameOver;
 
 		GameManager.OnHeadphoneCollected += OnHeadphoneCollected;
 		GameManager.OnBootsCollected += OnBootsCollected;
@@ -116,6 +117,7 @@ public class MoveController : MonoBehaviour {
 		GameCycle.OnGameInit -= OnGameInit;
 		GameCycle.OnGameModeChanged -= OnGameModeChanged;
 		GameCycle.OnGameReset -= OnGameReset;
+		GameCycle.OnGameOver -= OnGameOver;
 
 		GameManager.OnHeadphoneCollected -= OnHeadphoneCollected;
 		GameManager.OnBootsCollected -= OnBootsCollected;

@@ -20,6 +20,14 @@ public class PlayerSelection : MonoBehaviour
 	/// <summary>
 	/// Caches the class to save CPU resources.
 	/// </summary>
+	/// <summary>
+	/// The selection is made in the menu scene and read in the game scene, so it outlives scene loads.
+	/// </summary>
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	private static PlayerSelection Instance
 	{
 		get

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Gives the headphone, then the boots, to players who have not collected them, based on how many
-/// recent runs are recorded. It only acts in History mode.
+/// recent runs are recorded. It only acts in Normal (story) mode.
 /// </summary>
 public class PowerUpsGiver : MonoBehaviour
 {
@@ -61,7 +61,7 @@ public class PowerUpsGiver : MonoBehaviour
 	
 	private void OnGameInit(GameMode gameMode)
 	{
-		if (GameMode.History != gameMode)
+		if (GameMode.Normal != gameMode)
 		{
 			return;
 		}

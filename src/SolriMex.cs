@@ -5,7 +5,7 @@ public static class SolriMex {
 	/// <summary>
 	/// Ignored transforms are matched by instance ID, and their whole subtree is left unchanged.
 	/// </summary>
-	public static void SetActiveRecursivelyIgnore(Transform parent, int[] ignoreList, bool state) {
+	public static void SetActiveRecursivelyIgnore(this Transform parent, int[] ignoreList, bool state) {
 		for(int i=0; i<ignoreList.Length; i++) {
 			if(ignoreList[i] == parent.GetInstanceID()) {
 				return;

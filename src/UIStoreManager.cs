@@ -144,7 +144,7 @@ public class UIStoreManager : MonoBehaviour {
 	void Buy() {
 		var status = Store.BuyItem(selectedItem);
 		// On a failed purchase the popup closes through Back, and the store is not rebuilt.
-		if (status != Store.Status.Success) {
+		if (status != Store.Status.BuySuccesfull) {
 			SendMessage("Back");
 			return;
 		}
