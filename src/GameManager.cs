@@ -217,6 +217,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	private void OnGameOver() {
 		Wallet.AddCoins(score);
+		Profile.RunFinished(Distance);
 	}
 	
 	private void OnGameReset() {

@@ -102,6 +102,19 @@ public class PlatformSelector : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Chooses the platform to follow one placed as previous and ending at end: where it goes by
+	/// the previous placement's weights, a reachable gap and height, and a prefab of a weighted
+	/// size kept inside the spawn bounds. begin is where the new platform's begin goes.
+	/// </summary>
+	public GameObject Next(Platform.Position previous, Vector2 end, Dictionary<Platform.Size, List<GameObject>> platforms, out Platform.Position position, out Vector2 begin)
+	{
+		position = positions[previous].Pick();
+		Vector2 step = (position == Platform.Position.Up) ? Up(end) : (position == Platform.Position.Down) ? Down(end) : Far(end);
+		begin = new Vector2(end.x + step.x, step.y);
+		return Pick(platforms[weights.size.Pick()], begin.y, PlatformManager.SpawnBounds, true);
+	}
+
+	/// <summary>
 	/// Returns a random platform whose height offset from y lands strictly inside bounds; if none
 	/// fits and force is set, returns the one with the smallest absolute height, else null.
 	/// </summary>

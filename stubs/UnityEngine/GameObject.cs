@@ -28,6 +28,8 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components[0]; } }
 
+		public GameObject gameObject { get { return this; } }
+
 		internal bool InScene { get { return !destroyed && !isAsset; } }
 
 		/// <summary>Each object's own switch, as in Unity 3: its children keep theirs.</summary>

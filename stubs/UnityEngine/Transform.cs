@@ -79,6 +79,8 @@ namespace UnityEngine
 
 		public int childCount { get { return children.Count; } }
 
+		public int GetChildCount() { return children.Count; }
+
 		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>

@@ -1,0 +1,75 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Plays a change of floor with the TransformingFX on this object: OnBegin, the effect, then OnEnd
+/// once it has played, when FloorManager switches the floor.
+/// </summary>
+public class FloorTransition : MonoBehaviour
+{
+	private static FloorTransition _instance;
+	public static event Action OnBegin;
+	public static event Action OnEnd;
+
+	private TransformingFX fx;
+	private bool playing;
+
+	private static FloorTransition Instance
+	{
+		get
+		{
+			if (FloorTransition._instance == null)
+			{
+				FloorTransition._instance = (FloorTransition)UnityEngine.Object.FindObjectOfType(typeof(FloorTransition));
+			}
+			return FloorTransition._instance;
+		}
+	}
+
+	private void Awake()
+	{
+		this.fx = base.GetComponent<TransformingFX>();
+	}
+
+	/// <summary>
+	/// The floor itself is FloorManager's to set. A call while a transition plays is ignored, since
+	/// Health asks again every frame the player stays below the minimum height.
+	/// </summary>
+	public static void StartTransition(Platform.Floor floor)
+	{
+		if (FloorTransition.Instance.playing)
+		{
+			return;
+		}
+		FloorTransition.Instance.StartCoroutine(FloorTransition.Instance.Play());
+	}
+
+	private IEnumerator Play()
+	{
+		this.playing = true;
+		if (FloorTransition.OnBegin != null)
+		{
+			FloorTransition.OnBegin();
+		}
+		// A fall out of the building is not a death: the player is put back on the current
+		// platform while the effect hides the move.
+		Transform player = GameManager.Player.transform;
+		if (player.position.y < GameManager.MinHeight)
+		{
+			player.rigidbody.velocity = Vector3.zero;
+			player.position = PlatformManager.CurrentPlatform.GetComponent<PlatformPosition>().ReSpawnPosition();
+		}
+		TransformingFX.Init();
+		// The effect turns itself off when its time is up.
+		while (this.fx.enabled)
+		{
+			yield return null;
+		}
+		this.playing = false;
+		if (FloorTransition.OnEnd != null)
+		{
+			FloorTransition.OnEnd();
+		}
+	}
+}
