@@ -40,22 +40,34 @@ namespace UnityEngine
 			{
 				if (isActive == value) return;
 				isActive = value;
-				foreach (Behaviour b in components.OfType<Behaviour>().ToList())
-				{
-					if (value) Engine.Wake(b);
-					if (b.enabled && !destroyed) Messages.Send(b, value ? "OnEnable" : "OnDisable", null);
-				}
-				if (!value)
-				{
-					foreach (MonoBehaviour m in components.OfType<MonoBehaviour>()) m.StopAllCoroutines();
-				}
+				Notify(value);
 			}
 		}
 
+		/// <summary>Wakes or tells the scripts that the object was switched on or off.</summary>
+		private void Notify(bool value)
+		{
+			foreach (Behaviour b in components.OfType<Behaviour>().ToList())
+			{
+				if (destroyed || isActive != value) return;
+				if (!b.awake)
+				{
+					if (value) Engine.Wake(b);
+				}
+				else if (b.enabled) Messages.Send(b, value ? "OnEnable" : "OnDisable", null);
+			}
+			if (!value)
+			{
+				foreach (MonoBehaviour m in components.OfType<MonoBehaviour>()) m.StopAllCoroutines();
+			}
+		}
+
+		/// <summary>Switches the whole tree first, then tells each object's scripts.</summary>
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
-			foreach (Transform child in transform.children.ToList()) child.gameObject.SetActiveRecursively(state);
+			List<GameObject> changed = GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).Where(g => g.isActive != state).ToList();
+			foreach (GameObject g in changed) g.isActive = state;
+			foreach (GameObject g in changed) g.Notify(state);
 		}
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
