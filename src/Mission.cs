@@ -24,6 +24,7 @@ public class Mission : MonoBehaviour
     /// Contains parameters to control the current state
     /// and the number of attempts until completion, among other things.
     /// </summary>
+	[XmlType("MissionData")]
 	public class Data
 	{
 		/// <summary>

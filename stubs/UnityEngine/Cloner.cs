@@ -71,7 +71,8 @@ namespace UnityEngine
 
 		private static bool Serialized(FieldInfo f)
 		{
-			return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType);
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute))
+				&& !typeof(Delegate).IsAssignableFrom(f.FieldType);
 		}
 
 		private static object CopyValue(object value, Dictionary<object, object> map)

@@ -40,11 +40,7 @@ namespace UnityEngine
 			this.extents = size * 0.5f;
 		}
 
-		public Vector3 size
-		{
-			get { return extents * 2f; }
-			set { extents = value * 0.5f; }
-		}
+		public Vector3 size { get { return extents * 2f; } }
 
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
@@ -59,13 +55,6 @@ namespace UnityEngine
 		{
 			Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
 			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
-		public void Encapsulate(Vector3 point)
-		{
-			Vector3 lo = Vector3.Min(min, point), hi = Vector3.Max(max, point);
-			center = (lo + hi) * 0.5f;
-			extents = (hi - lo) * 0.5f;
 		}
 
 		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
