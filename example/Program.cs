@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -11,14 +12,16 @@ public static class Program
 {
 	const float Frame = 1f / 30f;
 
-	public static void Main()
+	/// <summary>The optional argument seeds the random rooftops (1 when absent), so a run can be played again.</summary>
+	public static void Main(string[] args)
 	{
+		UnityEngine.Random.seed = args.Length > 0 ? int.Parse(args[0]) : 1;
 		// The portal pages are laid out on a 1280x800 canvas; at this size a click's point is the page's own.
 		Screen.width = 1280;
 		Screen.height = 800;
 		Scenes.Register();
 		Application.LoadLevel(Scenes.Splash);
-		Engine.Step(Frame);
+		Next();
 		Show();
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null) {
@@ -27,12 +30,19 @@ public static class Program
 			Console.WriteLine("> " + line.Trim());
 			try {
 				if (!Act(word)) break;
-			} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) {
+			} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException) {
 				Console.WriteLine("usage: wait <seconds> | jump | release | key Escape | send <object>[#n] <Message> | click <x> <y> | type <text> | quit");
 				continue;
 			}
 			Show();
 		}
+	}
+
+	/// <summary>One frame; while a portal call is out it keeps pace with the clock, as the server answers in real time.</summary>
+	static void Next()
+	{
+		Engine.Step(Frame);
+		if (GCManager.loading) Thread.Sleep((int)(Frame * 1000f));
 	}
 
 	/// <summary>Plays one action; false on quit.</summary>
@@ -41,7 +51,7 @@ public static class Program
 		switch (word[0]) {
 		case "wait":
 			int frames = Math.Max(1, (int)Math.Round(float.Parse(word[1], CultureInfo.InvariantCulture) / Frame));
-			for (int i = 0; i < frames; i++) Engine.Step(Frame);
+			for (int i = 0; i < frames; i++) Next();
 			break;
 		case "jump":
 		case "release":
@@ -50,14 +60,14 @@ public static class Program
 			Input.SetButton("Jump", down);
 			GameObject content = GameObject.Find("Content");
 			if (content && content.GetComponent<GameContentManager>()) content.SendMessage(down ? "JumpPress" : "JumpRelease");
-			Engine.Step(Frame);
+			Next();
 			break;
 		case "key":
 			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), word[1]);
 			Input.SetKey(key, true);
-			Engine.Step(Frame);
+			Next();
 			Input.SetKey(key, false);
-			Engine.Step(Frame);
+			Next();
 			break;
 		case "send":
 			GameObject target = Find(word[1]);
@@ -66,23 +76,20 @@ public static class Program
 				return true;
 			}
 			target.SendMessage(word[2], SendMessageOptions.DontRequireReceiver);
-			Engine.Step(Frame);
+			Next();
 			break;
 		case "click":
 			// x, y from the top left, as the pages lay out; Unity's mouse counts from the bottom left.
 			Vector3 point = new Vector3(float.Parse(word[1], CultureInfo.InvariantCulture), Screen.height - float.Parse(word[2], CultureInfo.InvariantCulture), 0f);
 			Input.SetMouse(point, true);
-			Engine.Step(Frame);
+			Next();
 			Input.SetMouse(point, false);
-			Engine.Step(Frame);
+			Next();
 			break;
 		case "type":
-			Input.Type(word.Length > 1 ? string.Join(" ", word.Skip(1)) : "");
-			Engine.Step(Frame);
-			break;
-		case "load":
-			Application.LoadLevel(word[1]);
-			Engine.Step(Frame);
+			// "\b" types a backspace.
+			Input.Type(word.Length > 1 ? string.Join(" ", word.Skip(1)).Replace("\\b", "\b") : "");
+			Next();
 			break;
 		case "quit":
 			return false;
@@ -125,7 +132,7 @@ public static class Program
 	/// <summary>Drawn by NGUI: enabled, not transparent, with something to show, and its whole panel active.</summary>
 	static bool Shown(MonoBehaviour w)
 	{
-		for (Transform t = w.transform; t != null; t = t.parent) if (!t.gameObject.active) return false;
+		for (Transform t = w.transform; t != null; t = t.parent) if (!t.gameObject.active || (t.camera && !t.camera.enabled)) return false;
 		if (w is UISlider) return true;
 		UIWidget widget = w as UIWidget;
 		return widget != null && widget.color.a > 0f && Value(w) != "";
@@ -166,7 +173,7 @@ public static class Program
 		int notes = Object.FindObjectsOfType(typeof(DestroyObjectOnTrigger)).Cast<Component>()
 			.Count(c => (c.GetComponent<ScoreOnTrigger>() || c.GetComponent<ExtraNotesOnTrigger>()) && c.transform.position.x > p.x && c.transform.position.x < p.x + 20f);
 		var pickups = Object.FindObjectsOfType(typeof(PowerUpCollected)).Cast<PowerUpCollected>()
-			.Select(c => string.Format(CultureInfo.InvariantCulture, "{0} +{1:0.0}", c.powerUp, c.transform.position.x - p.x));
+			.Where(c => c.transform.position.x > p.x - 1f && c.transform.position.x < p.x + 20f).Select(c => string.Format(CultureInfo.InvariantCulture, "{0} +{1:0.0}", c.powerUp, c.transform.position.x - p.x));
 		if (notes > 0) ahead.Add(notes + " notes");
 		ahead.AddRange(pickups);
 		if (ahead.Count > 0) Console.WriteLine("  ahead: " + string.Join(", ", ahead));

@@ -41,6 +41,14 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>A screen of a content manager: an object with the camera that draws it.</summary>
+	static GameObject Screen(string name, GameObject content)
+	{
+		GameObject screen = New(name, content);
+		Add<Camera>(screen);
+		return screen;
+	}
+
 	static GameObject Prefab(string name) { return Engine.Prefab(New(name)); }
 
 	static T Add<T>(GameObject go, Action<T> set = null) where T : Component
@@ -114,7 +122,7 @@ public static class Scenes
 			});
 			Add<BreakingBad>(New("BreakingBad" + (i + 1), breaking), m => {
 				m.id = m.name; m.level = (Mission.Rank)(i + 1); m.obstaclesBroken = obstacleCounts[i];
-				m.description = "Break " + obstacleCounts[i] + " obstacles";
+				m.description = "Break " + obstacleCounts[i] + (i == 0 ? " obstacle" : " obstacles");
 			});
 			manager.missions.Add("Beethoven" + (i + 1));
 			manager.missions.Add("BreakingBad" + (i + 1));
@@ -149,7 +157,7 @@ public static class Scenes
 	/// <summary>The store screen: a tab per category (its rows made from the row prefabs) and the purchase popup.</summary>
 	static GameObject StoreScreen(GameObject content, bool fromMenu)
 	{
-		GameObject store = New("Store", content);
+		GameObject store = Screen("Store", content);
 		Label(store, "Buttons", "UPGRADES  CONSUMABLES  COINS");
 		GameObject popup = New("Popup", store), upgrades = New("Upgrades", store), consumables = New("Consumables", store), coins = New("Coins", store);
 		StorePopUpInfo info = Add<StorePopUpInfo>(popup, p => { p.title = Label(popup, "Title"); p.price = Label(popup, "Price"); p.level = Label(popup, "Level"); });
@@ -181,7 +189,7 @@ public static class Scenes
 	/// <summary>The collectables screen: a tab per category and the popup of a fact.</summary>
 	static GameObject CollectablesScreen(GameObject content)
 	{
-		GameObject screen = New("Collectables", content);
+		GameObject screen = Screen("Collectables", content);
 		Label(screen, "Buttons", "FACTS  PICTURES  SOUNDTRACKS  WALLPAPERS");
 		GameObject popup = New("Popup", screen);
 		GameObject[] tabs = { New("Facts", screen), New("Pictures", screen), New("SoundTracks", screen), New("Wallpapers", screen) };
@@ -202,7 +210,7 @@ public static class Scenes
 
 	// ---- the splash scene --------------------------------------------------------------------------------------
 
-	static void BuildSplash()
+	public static void BuildSplash()
 	{
 		// Kept across loads: the menu sets the character, the game scene reads it.
 		Add<PlayerSelection>(New("PlayerSelection"));
@@ -216,21 +224,21 @@ public static class Scenes
 
 	// ---- the main menu -----------------------------------------------------------------------------------------
 
-	static void BuildMenu()
+	public static void BuildMenu()
 	{
 		Shared();
 		GameObject content = New("Content");
 		MenuContentManager manager = Add<MenuContentManager>(content);
 		manager.background = Add<ContentController>(New("Background", content));
 
-		GameObject main = manager.mainMenu = New("MainMenu", content);
+		GameObject main = manager.mainMenu = Screen("MainMenu", content);
 		Label(main, "Buttons", "PLAY  STORE  COLLECTABLES  OPTIONS  CREDITS");
 		GameObject options = New("Options", main), credits = New("Credits", main);
 		Label(credits, "Text", "Made with a Unity stand-in");
 		Stack(main, -1, options, credits);
 		Add<UIMainMenuManager>(main, m => { m.missions = MissionSlots(options, 3); m.fxButton = Toggle(options, "Sound"); m.musicButton = Toggle(options, "Music"); });
 
-		GameObject choose = manager.chooseCharacter = New("ChooseCharacter", content);
+		GameObject choose = manager.chooseCharacter = Screen("ChooseCharacter", content);
 		Color[] backgrounds = { new Color(0.9f, 0.3f, 0.2f, 1f), new Color(0.2f, 0.5f, 0.9f, 1f), new Color(0.3f, 0.8f, 0.3f, 1f), new Color(0.8f, 0.6f, 0.1f, 1f) };
 		Add<UIChooseCharacterManager>(choose, c => {
 			c.manager = manager;
@@ -241,7 +249,7 @@ public static class Scenes
 			c.players = Enumerable.Range(0, 4).Select(i => {
 				string name = ((CharacterName)i).ToString();
 				GameObject slot = New("Player" + i, choose), checkbox = New("Checkbox" + i, slot);
-				Add<UICheckbox>(checkbox, b => b.isChecked = i == 0);
+				Add<UICheckbox>(checkbox, b => { b.isChecked = i == 0; b.eventReceiver = choose; b.functionName = "ChoosePlayer" + i; });
 				return new UIChooseCharacterManager.Player {
 					playerSprite = Sprite(slot, "Portrait", name + "_off"),
 					playerBackground = Add<UISprite>(New("Background", slot), s => s.color = backgrounds[i]),
@@ -256,7 +264,7 @@ public static class Scenes
 
 		manager.store = StoreScreen(content, true);
 		manager.collectables = CollectablesScreen(content);
-		manager.loading = New("Loading", content);
+		manager.loading = Screen("Loading", content);
 		Label(manager.loading, "Text", "Loading...");
 
 		// The GC portal; its server's address is the setting GC_Server (PlayerPrefs) or GC_SERVER (environment).
@@ -425,7 +433,7 @@ public static class Scenes
 			s.tutorialHud = hud; s.text = text; s.freeze = freeze;
 		};
 		GameObject welcome = New("Welcome", tutorial, 6f, 0f);
-		step(welcome, Add<TutorialIntervalStep>(welcome, s => s.interval = 2f), "Run across the rooftops and collect the notes.", false);
+		step(welcome, Add<TutorialIntervalStep>(welcome, s => s.interval = 0.8f), "Run across the rooftops and collect the notes.", false);
 		GameObject jump = New("Jump", tutorial, 14f, 0f);
 		step(jump, Add<TutorialJumpStep>(jump, s => s.moveController = moveController), "Press jump to leap over the cone.", true);
 		GameObject high = New("HighJump", tutorial, 30f, 0f);
@@ -447,7 +455,7 @@ public static class Scenes
 
 	// ---- the game scene -----------------------------------------------------------------------------------------
 
-	static void BuildGame()
+	public static void BuildGame()
 	{
 		Shared();
 		Add<GameCycle>(New("GameCycle"));
@@ -567,11 +575,11 @@ public static class Scenes
 	{
 		manager.background = Add<ContentController>(New("Background", content));
 
-		GameObject missions = manager.currentMissions = New("CurrentMissions", content);
+		GameObject missions = manager.currentMissions = Screen("CurrentMissions", content);
 		Label(missions, "Buttons", "START  TUTORIAL  STORY");
 		UICurrentMissionsManager current = Add<UICurrentMissionsManager>(missions, m => { m.totalMissions = Label(missions, "Completed"); m.missions = MissionSlots(missions, 3); m.contentManager = manager; });
 
-		GameObject story = manager.story = New("Story", content);
+		GameObject story = manager.story = Screen("Story", content);
 		string[] pages = { "The city sleeps, but the music does not.", "Notes fell from the sky onto the rooftops.", "Run, jump and bring the music back!" };
 		Add<UIStoryManager>(story, s => {
 			s.currentMissionsManager = current;
@@ -583,14 +591,14 @@ public static class Scenes
 			}).ToArray();
 		});
 
-		GameObject tutorial = manager.tutorial = New("Tutorial", content);
+		GameObject tutorial = manager.tutorial = Screen("Tutorial", content);
 		GameObject dialog = New("Dialog", tutorial);
 		UITutorialManager tutorialHud = Add<UITutorialManager>(tutorial, t => { t.dialog = Add<ContentController>(dialog); t.text = Label(dialog, "Text"); });
 
-		GameObject equips = manager.equips = New("Equips", content);
+		GameObject equips = manager.equips = Screen("Equips", content);
 		Label(equips, "Buttons", "EXTRA LIFE  EXTRA CHANCE  DASH");
 		Func<string, UIEquipsManager.ItemButton> button = id => {
-			GameObject activated = New(id, equips);
+			GameObject activated = New(char.ToUpper(id[0]) + id.Substring(1), equips);
 			Label(activated, "Label");
 			return new UIEquipsManager.ItemButton { itemID = id, activated = activated };
 		};
@@ -599,7 +607,7 @@ public static class Scenes
 			e.manager = manager; e.powerUpController = health.GetComponent<PowerUpsController>(); e.targetHealth = health;
 		});
 
-		GameObject hud = manager.inGame = New("HUD", content);
+		GameObject hud = manager.inGame = Screen("HUD", content);
 		GameObject controls = New("HUD", hud), collected = New("PowerUpCollected", hud), info1 = New("PowerUpInfo1", hud), info2 = New("PowerUpInfo2", hud);
 		Label(controls, "Buttons", "PAUSE  JUMP");
 		Label(collected, "Text", "Power-up collected!");
@@ -622,11 +630,11 @@ public static class Scenes
 			h.bootsCollectedScreens = new[] { infoPanel(info1, "Boots: they break the obstacles ahead."), infoPanel(info2, "Boots: they give you a jump in the air. RESUME") };
 		});
 
-		GameObject pause = manager.pause = New("Pause", content);
+		GameObject pause = manager.pause = Screen("Pause", content);
 		Label(pause, "Buttons", "RESUME  RESTART  QUIT  MUSIC  SOUND");
 		Add<UIPauseManager>(pause, p => { p.missions = MissionSlots(pause, 3); p.fxButton = Toggle(pause, "Sound"); p.musicButton = Toggle(pause, "Music"); });
 
-		GameObject results = manager.results = New("Results", content);
+		GameObject results = manager.results = Screen("Results", content);
 		GameObject gc = Hidden("GC", results), buttons = New("Buttons", results), skip = New("Skip", results);
 		Label(buttons, "Text", "PLAY AGAIN  QUIT  RANK  FACEBOOK  TWITTER");
 		Label(skip, "Text", "SKIP");

@@ -28,18 +28,15 @@ public class ContentManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Shows screen and hides the other screens, then tells every screen which one is shown
-	/// through OnCameraChanged.
+	/// Shows screen and hides the other screens by switching their cameras, so the screens' scripts
+	/// and coroutines go on; then tells every screen which one is shown through OnCameraChanged.
 	/// </summary>
 	public void ChangeTo (GameObject screen)
 	{
 		string previous = currentScreen;
 		foreach (GameObject camera in cameras) {
-			if (camera != screen) {
-				camera.SetActiveRecursively (false);
-			}
+			camera.camera.enabled = camera == screen;
 		}
-		screen.SetActiveRecursively (true);
 		screens.Push (screen);
 		currentScreen = screen.name;
 		currentStack = screen.GetComponent<ContentStack> ();

@@ -61,14 +61,14 @@ public class ContentStack : MonoBehaviour {
 		}
 		string previous = Current ();
 		shown.Pop ().SetActiveRecursively (false);
-		if (shown.Count > 0 && gameObject.active) {
+		if (shown.Count > 0 && camera.enabled) {
 			shown.Peek ().SetActiveRecursively (true);
 		}
 		Changed (previous);
 	}
 
 	/// <summary>
-	/// Showing the whole screen switched on every sub-screen, so only the default one is left on.
+	/// Each time the screen is shown, only its default sub-screen is left on.
 	/// </summary>
 	void OnCameraChanged (GameObject go)
 	{
@@ -93,7 +93,7 @@ public class ContentStack : MonoBehaviour {
 			Hide ();
 		}
 		shown.Push (screens [index]);
-		if (gameObject.active) {
+		if (camera.enabled) {
 			screens [index].SetActiveRecursively (true);
 		}
 		Changed (previous);
@@ -126,7 +126,7 @@ public class ContentStack : MonoBehaviour {
 		if (manager == null) {
 			manager = (ContentManager) FindObjectOfType (typeof(ContentManager));
 		}
-		if (manager != null && gameObject.active && manager.screens.Count > 0 && manager.screens.Peek () == gameObject) {
+		if (manager != null && camera.enabled && manager.screens.Count > 0 && manager.screens.Peek () == gameObject) {
 			manager.currentScreen = Current ();
 			manager.currentStack = this;
 		}

@@ -237,32 +237,37 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy(Object target, float delay) { destroys.Add((target, Time.time + delay)); }
 
-		/// <summary>OnDisable and OnDestroy for each script, children first-to-last, then the object is gone.</summary>
+		/// <summary>OnDisable and OnDestroy for each script while the objects are still whole, then they are gone.</summary>
 		internal static void DestroyNow(Object target)
 		{
 			if (target == null) return;
 			if (target is GameObject go)
 			{
-				foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToList()) if (!(c is Transform)) DestroyNow(c);
-				go.destroyed = true;
-				go.transform.destroyed = true;
+				List<GameObject> tree = go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
+				foreach (GameObject g in tree) foreach (Behaviour b in g.components.OfType<Behaviour>().ToList()) Retire(b);
+				foreach (GameObject g in tree)
+				{
+					foreach (Component c in g.components) c.destroyed = true;
+					g.destroyed = true;
+					objects.Remove(g);
+				}
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-				objects.Remove(go);
 				return;
 			}
-			if (target is Behaviour b)
-			{
-				if (b is MonoBehaviour m)
-				{
-					m.StopAllCoroutines();
-					CancelInvokes(m, null);
-				}
-				if (b.awake && b.enabled && b.go.isActive) Messages.Send(b, "OnDisable", null);
-				if (b.awake) Messages.Send(b, "OnDestroy", null);
-			}
+			if (target is Behaviour behaviour) Retire(behaviour);
 			if (target is Component component) component.go.components.Remove(component);
 			target.destroyed = true;
+		}
+
+		private static void Retire(Behaviour b)
+		{
+			if (b is MonoBehaviour m)
+			{
+				m.StopAllCoroutines();
+				CancelInvokes(m, null);
+			}
+			if (b.awake && b.enabled && b.go.isActive) Messages.Send(b, "OnDisable", null);
+			if (b.awake) Messages.Send(b, "OnDestroy", null);
 		}
 	}
 }
