@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A row of the store's coins tab (a notes pack): name and price of its item. A click opens the
-/// store's popup for the item.
+/// store's popup for the item. The rows of the other tabs add their item's own detail.
 /// </summary>
 public class StoreCoinsItemInfo : MonoBehaviour {
 
@@ -29,7 +29,12 @@ public class StoreCoinsItemInfo : MonoBehaviour {
 			item = value;
 			title.text = Localization.instance.Get (item.name);
 			price.text = item.Price;
+			ShowDetail ();
 		}
+	}
+
+	protected virtual void ShowDetail ()
+	{
 	}
 
 	void OnClick ()

@@ -4,38 +4,12 @@ using UnityEngine;
 /// A row of the store's upgrades tab: name, price and level of its item. A click opens the store's
 /// popup for the item.
 /// </summary>
-public class StoreUpgradeItemInfo : MonoBehaviour {
+public class StoreUpgradeItemInfo : StoreCoinsItemInfo {
 
-	public UILabel title;
-	public UILabel price;
 	public UILabel level;
-	/// <summary>
-	/// The notes sign beside the price; the store removes it for an item paid with money.
-	/// </summary>
-	public GameObject currency;
 
-	private UIStoreManager store;
-	private Item item;
-
-	public UIStoreManager Store {
-		get { return store; }
-		set { store = value; }
-	}
-
-	public Item Item {
-		get {
-			return item;
-		}
-		set {
-			item = value;
-			title.text = Localization.instance.Get (item.name);
-			price.text = item.Price;
-			level.text = "Level " + ((UpgradableItem)item).Level;
-		}
-	}
-
-	void OnClick ()
+	protected override void ShowDetail ()
 	{
-		store.ShowPopup (item);
+		level.text = "Level " + ((UpgradableItem)Item).Level;
 	}
 }
