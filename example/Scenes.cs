@@ -11,7 +11,7 @@ public static class Scenes
 	public const string Splash = "SplashScene", Menu = "MainMenuScene", Game = "GameScene";
 	public static readonly string[] Levels = { Level.EASY, Level.MEDIUM, Level.HARD, Level.EXTREME };
 	static readonly string[] characterPrices = { "300", "600", "900" };
-	static readonly int platformLayer = LayerMask.NameToLayer("Platform");
+	static readonly int platformLayer = LayerMask.NameToLayer("Platform"), magnetLayer = LayerMask.NameToLayer("Magnet"), obstacleLayer = LayerMask.NameToLayer("Obstacle");
 
 	public static void Register()
 	{
@@ -350,6 +350,7 @@ public static class Scenes
 	static GameObject Obstacle(Obj type, float width, float height)
 	{
 		GameObject go = Prefab(type.ToString());
+		go.layer = obstacleLayer;
 		Box(go, 0f, height / 2f, width, height, true);
 		Add<ObstacleCollision>(go, o => o.targetTag = "Boots");
 		Add<ObstacleEvade>(go);
@@ -500,6 +501,9 @@ public static class Scenes
 		PlatformExtension extension = Add<PlatformExtension>(player, p => { p.powerUpName = PowerUpName.PlatformExtension; p.playerTransform = player.transform; p.enabled = false; });
 		GameObject magnet = New("Headphone", player);
 		magnet.tag = "Headphone";
+		// The magnet pulls notes; obstacles only meet the runner and the boots.
+		magnet.layer = magnetLayer;
+		Physics.IgnoreLayerCollision(magnetLayer, obstacleLayer);
 		Box(magnet, 0f, 1f, 10f, 6f, true).enabled = false;
 		Headphone headphone = Add<Headphone>(magnet, p => { p.powerUpName = PowerUpName.Headphone; p.charge = charge; p.enabled = false; });
 		GameObject breaker = New("Boots", player);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -53,12 +54,17 @@ public class FloorTransition : MonoBehaviour
 			FloorTransition.OnBegin();
 		}
 		// A fall out of the building is not a death: the player is put back on the current
-		// platform while the effect hides the move.
+		// platform, or on the next one when the fall was past its end, while the effect hides the move.
 		Transform player = GameManager.Player.transform;
 		if (player.position.y < GameManager.MinHeight)
 		{
+			LinkedListNode<GameObject> roof = PlatformManager.PlatformQueue.Find(PlatformManager.CurrentPlatform);
+			if (roof.Next != null && player.position.x > roof.Value.GetComponent<PlatformPosition>().WorldEnd().x)
+			{
+				roof = roof.Next;
+			}
 			player.rigidbody.velocity = Vector3.zero;
-			player.position = PlatformManager.CurrentPlatform.GetComponent<PlatformPosition>().ReSpawnPosition();
+			player.position = roof.Value.GetComponent<PlatformPosition>().ReSpawnPosition();
 		}
 		TransformingFX.Init();
 		// The effect turns itself off when its time is up.

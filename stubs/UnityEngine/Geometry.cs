@@ -65,7 +65,7 @@ namespace UnityEngine
 		// Layers 0..7 are Unity's built-in ones; the rest are the user layers the scripts name.
 		private static readonly string[] names = {
 			"Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "",
-			"Platform", "2D UI"
+			"Platform", "2D UI", "Magnet", "Obstacle"
 		};
 
 		public int value;

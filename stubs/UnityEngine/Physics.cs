@@ -179,6 +179,20 @@ namespace UnityEngine
 		}
 
 		/// <summary>One fixed step: moves the bodies, stops them on solid colliders, then reports new contacts and trigger overlaps.</summary>
+		private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		/// <summary>Colliders on these two layers pass through each other and send no messages (the layer collision matrix).</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+		}
+
+		private static bool Ignored(Collider a, Collider b)
+		{
+			int la = a.gameObject.layer, lb = b.gameObject.layer;
+			return ignoredLayers.Contains((Math.Min(la, lb), Math.Max(la, lb)));
+		}
+
 		internal static void Simulate(float dt)
 		{
 			List<Collider> colliders = Colliders();
@@ -194,7 +208,7 @@ namespace UnityEngine
 				body.transform.position += step;
 				foreach (Collider own in solids.Where(c => owners[c] == body)) {
 					foreach (Collider other in solids) {
-						if (owners[other] != body) PushOut(body, own.bounds, box(other), step);
+						if (owners[other] != body && !Ignored(own, other)) PushOut(body, own.bounds, box(other), step);
 					}
 				}
 			}
@@ -205,7 +219,7 @@ namespace UnityEngine
 				Bounds ab = a.bounds, near = ab;
 				near.extents += Vector3.one * ContactSlack;
 				foreach (Collider b in colliders) {
-					if (owners[b] == owners[a]) continue;
+					if (owners[b] == owners[a] || Ignored(a, b)) continue;
 					Bounds bb = box(b);
 					var pair = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
 					if (a.isTrigger || b.isTrigger) {

@@ -1,0 +1,96 @@
+// The GC portal's pages against the portal server stand-in, clicked and typed as a player would.
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+public class Portal : Fixture, IDisposable
+{
+	readonly PortalServer server = PortalServer.Start(FreePort());
+
+	public new void Dispose()
+	{
+		server.Stop();
+		base.Dispose();
+	}
+
+	static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
+	static bool Shows(string text) { return GUI.DrawnTexts.Any(t => t.Contains(text)); }
+
+	/// <summary>The menu with the portal pointed at the given server; the welcome page's join button leads to the login page.</summary>
+	static void OpenLogin(string address)
+	{
+		PlayerPrefs.SetString("GC_Server", address);
+		Application.LoadLevel(Scenes.Menu);
+		Wait(0.1f);
+		Click(630, 611);
+		Assert.True(Shows("USER NAME"));
+	}
+
+	static void Reply(Func<bool> shown) { Assert.True(WaitFor(shown, 5f, 5), GCManager.errorMsg); }
+
+	[Fact]
+	public void RegisterThenLoginListsThePartnerGames()
+	{
+		OpenLogin("http://127.0.0.1:" + server.Port);
+		Click(719, 586); // register
+		Fill(890, 170, "ann@example.org");
+		Fill(890, 305, "Ann");
+		Fill(890, 430, "secret");
+		Fill(890, 560, "secret");
+		Click(910, 634); // ok
+		Reply(() => GCManager.errorMsg == "Successfully Registered" && !Shows("E-MAIL"));
+		Fill(920, 260, "Ann");
+		Fill(920, 445, "secret");
+		Click(1086, 580); // login
+		Reply(() => GCManager.gameList.Count == 5 && Shows("GC: 0"));
+		Assert.True(GCUserDetails.GetInstance().isLoggedIn);
+		Assert.Equal("Ann", PlayerPrefs.GetString("User_Name"));
+		Assert.Equal("Sky Garden", GCManager.gameList[0].itemName);
+	}
+
+	[Fact]
+	public void AWrongPasswordIsRefusedAndAResetNeedsAKnownEMail()
+	{
+		OpenLogin("http://127.0.0.1:" + server.Port);
+		GCManager.MakeCall(GCManager.APICall.RegisterUser, "ann@example.org", "Ann", "secret", "secret");
+		Reply(() => GCManager.registerAPIDone);
+		Fill(920, 260, "Ann");
+		Fill(920, 445, "wrong");
+		Click(1086, 580);
+		Reply(() => GCManager.errorMsg == "Wrong user name or password" && Shows("USER NAME"));
+		Assert.False(GCUserDetails.GetInstance().isLoggedIn);
+		Click(914, 736); // reset password
+		Fill(920, 445, "bob@example.org");
+		Click(921, 574);
+		Reply(() => GCManager.errorMsg == "No account with that e-mail" && GCManager.resetAPIDone);
+		Wait(0.1f);
+		Assert.True(Shows("Forgot your password?"));
+		Fill(920, 445, "ann@example.org");
+		Click(921, 574);
+		Reply(() => GCManager.errorMsg.StartsWith("Sent") && Shows("USER NAME"));
+	}
+
+	[Fact]
+	public void AnUnreachableServerIsReportedAndLeavesTheFormFree()
+	{
+		OpenLogin("http://127.0.0.1:" + FreePort());
+		Fill(920, 260, "Ann");
+		Fill(920, 445, "secret");
+		Click(1086, 580);
+		Reply(() => GCManager.errorMsg.StartsWith("Could not reach the portal server") && !GCManager.loading);
+		Assert.False(GCUserDetails.GetInstance().isLoggedIn);
+		Click(719, 586); // the register button answers again
+		Assert.True(Shows("E-MAIL"));
+	}
+}
