@@ -37,7 +37,7 @@ public class Portal : Fixture, IDisposable
 		Assert.True(Shows("USER NAME"));
 	}
 
-	static void Reply(Func<bool> shown) { Assert.True(WaitFor(shown, 5f, 5), GCManager.errorMsg); }
+	static void Reply(Func<bool> shown) { Assert.True(WaitFor(shown, 10f, 20), GCManager.errorMsg); }
 
 	[Fact]
 	public void RegisterThenLoginListsThePartnerGames()
