@@ -77,10 +77,5 @@ namespace UnityEngine
 		{
 			return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(names, layerName);
 		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < names.Length ? names[layer] : "";
-		}
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static string inputString { get; private set; } = "";
 		public static Touch[] touches { get; private set; } = new Touch[0];
-		public static int touchCount { get { return touches.Length; } }
 
 		private static void Hold(string name, bool down)
 		{
@@ -74,16 +73,10 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return now.Contains("key:" + key); }
 
-		public static bool GetButton(string buttonName) { return now.Contains("button:" + buttonName); }
-
 		public static bool GetButtonDown(string buttonName) { return now.Contains("button:" + buttonName) && !before.Contains("button:" + buttonName); }
 
 		public static bool GetButtonUp(string buttonName) { return !now.Contains("button:" + buttonName) && before.Contains("button:" + buttonName); }
 
-		public static bool GetMouseButton(int button) { return now.Contains("mouse:" + button); }
-
 		public static bool GetMouseButtonDown(int button) { return now.Contains("mouse:" + button) && !before.Contains("mouse:" + button); }
-
-		public static bool GetMouseButtonUp(int button) { return !now.Contains("mouse:" + button) && before.Contains("mouse:" + button); }
 	}
 }

@@ -49,8 +49,6 @@ namespace UnityEngine
 			if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;

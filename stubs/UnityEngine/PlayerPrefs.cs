@@ -26,8 +26,7 @@ namespace UnityEngine
 					string[] parts = line.Split('\t');
 					if (parts.Length != 3) continue;
 					string key = Unescape(parts[1]), value = Unescape(parts[2]);
-					values[key] = parts[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture)
-						: parts[0] == "f" ? float.Parse(value, CultureInfo.InvariantCulture) : (object)value;
+					values[key] = parts[0] == "i" ? int.Parse(value, CultureInfo.InvariantCulture) : (object)value;
 				}
 				return values;
 			}
@@ -47,18 +46,11 @@ namespace UnityEngine
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + Escape(p.Key) + "\t" +
+			File.WriteAllLines(FilePath, Values.Select(p => (p.Value is int ? "i" : "s") + "\t" + Escape(p.Key) + "\t" +
 				Escape(System.Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
 		}
 
 		internal static void Reload() { values = null; }
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key)) Save();
-		}
 
 		public static void DeleteAll()
 		{
@@ -71,12 +63,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-
-		public static void SetFloat(string key, float value) { Set(key, value); }
 
 		public static string GetString(string key) { return GetString(key, ""); }
 

@@ -55,12 +55,6 @@ namespace UnityEngine
 		}
 
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-
-		public Color GetColor(string propertyName)
-		{
-			Color color;
-			return colors.TryGetValue(propertyName, out color) ? color : new Color(0f, 0f, 0f, 0f);
-		}
 	}
 
 	public class Renderer : Component
@@ -241,7 +235,6 @@ namespace UnityEngine
 		}
 
 		public string name { get { return owner.names[index]; } }
-		public AnimationClip clip { get { return owner.clips[index]; } }
 
 		public WrapMode wrapMode
 		{
@@ -253,10 +246,8 @@ namespace UnityEngine
 	/// <summary>Plays clips by name: it keeps which clip plays and which wait in the queue; no time passes in it.</summary>
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
 		public WrapMode wrapMode;
 		internal List<string> names = new List<string>();
-		internal List<AnimationClip> clips = new List<AnimationClip>();
 		internal List<WrapMode> wrapModes = new List<WrapMode>();
 		private string playing;
 		private List<string> queued = new List<string>();
@@ -264,9 +255,7 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			names.Add(newName);
-			clips.Add(clip);
 			wrapModes.Add(WrapMode.Default);
-			if (this.clip == null) this.clip = clip;
 		}
 
 		public AnimationState this[string name]
@@ -277,10 +266,6 @@ namespace UnityEngine
 				return i < 0 ? null : new AnimationState(this, i);
 			}
 		}
-
-		public bool isPlaying { get { return playing != null; } }
-
-		public bool IsPlaying(string name) { return playing == name; }
 
 		public bool Play(string animation)
 		{

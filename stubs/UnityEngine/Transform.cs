@@ -75,8 +75,6 @@ namespace UnityEngine
 			return new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
 		}
 
-		public void Translate(Vector3 translation) { position += rotation * translation; }
-
 		public int childCount { get { return children.Count; } }
 
 		public int GetChildCount() { return children.Count; }
