@@ -51,9 +51,10 @@ public class GCManager : MonoBehaviour
 	}
 
 	void Start() {
-		// A page already asked for (GoToPage before the first frame) wins over the welcome page.
+		// A page already asked for (GoToPage before the first frame) wins over the welcome page; a
+		// returning player (a stored login name) is asked to log in again.
 		if (pageDraw == null && !GCUserDetails.GetInstance().isLoggedIn && !GCUserDetails.GetInstance().skipLogin)
-			GoToPage(PageName.Main_Page);
+			GoToPage(GCUserDetails.GetInstance().GetGCLoginName() == string.Empty ? PageName.Main_Page : PageName.Login_Page);
 	}
 
 	void Update() {

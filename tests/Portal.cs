@@ -82,6 +82,25 @@ public class Portal : Fixture, IDisposable
 	}
 
 	[Fact]
+	public void AReturningPlayerIsAskedToLogInWithTheStoredName()
+	{
+		PlayerPrefs.SetString("GC_Server", "http://127.0.0.1:" + server.Port);
+		GCManager.MakeCall(GCManager.APICall.RegisterUser, "ann@example.org", "Ann", "secret", "secret");
+		Reply(() => GCManager.registerAPIDone);
+		PlayerPrefs.SetString("User_Name", "Ann"); // as an earlier login left it
+		Application.LoadLevel(Scenes.Menu);
+		Wait(0.1f);
+		Assert.True(Shows("USER NAME") && Shows("<Ann>"));
+		Fill(920, 445, "wrong");
+		Click(1086, 580);
+		Reply(() => GCManager.errorMsg == "Wrong user name or password" && !GCManager.loading);
+		Fill(920, 445, "\b\b\b\b\bsecret");
+		Click(1086, 580);
+		Reply(() => GCManager.gameList.Count == 5 && Shows("GC: 0"));
+		Assert.True(GCUserDetails.GetInstance().isLoggedIn);
+	}
+
+	[Fact]
 	public void AnUnreachableServerIsReportedAndLeavesTheFormFree()
 	{
 		OpenLogin("http://127.0.0.1:" + FreePort());
