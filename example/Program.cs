@@ -157,6 +157,14 @@ public static class Program
 			FloorManager.CurrentFloor, LevelManager.CurrentLevel.Mode, player.GetComponent<Health>().Lives);
 		var powerUps = player.GetComponentsInChildren<PowerUp>().Where(u => u.enabled).Select(u => u.powerUpName.ToString()).ToList();
 		if (powerUps.Count > 0) state += ", power-ups " + string.Join(" ", powerUps);
+		// The chosen character's clip and how far the city behind has scrolled.
+		PlayerAnimation body = player.GetComponentInChildren<PlayerAnimation>();
+		if (body) {
+			AnimationClip[] clips = { body.run, body.takeoff, body.upwards, body.flip, body.downwards, body.landing, body.rolling };
+			state += ", clip " + (clips.Where(c => body.animation.IsPlaying(c.name)).Select(c => c.name).FirstOrDefault() ?? "none");
+		}
+		MaterialOffset skyline = Object.FindObjectOfType<MaterialOffset>();
+		if (skyline) state += string.Format(CultureInfo.InvariantCulture, ", background {0:0.00}", skyline.material.mainTextureOffset.x);
 		var next = PlatformManager.PlatformQueue.Skip(1).Select(g => g.GetComponent<PlatformPosition>()).FirstOrDefault();
 		state += string.Format(CultureInfo.InvariantCulture, ", edge in {0:0.0}", current.WorldEnd().x - p.x);
 		if (next != null) {
@@ -164,6 +172,10 @@ public static class Program
 				next.WorldBegin().x - current.WorldEnd().x, next.WorldBegin().y - current.WorldEnd().y);
 		}
 		Console.WriteLine(state);
+		// The effects on, and the particle bursts still alive.
+		var effects = Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Where(m => m.enabled && (m is PowerUpFX || m is HealthFX)).Select(m => m.GetType().Name)
+			.Concat(Object.FindObjectsOfType(typeof(CFX_AutoDestructShuriken)).Cast<Component>().Select(c => c.name.Replace("(Clone)", ""))).ToList();
+		if (effects.Count > 0) Console.WriteLine("  effects: " + string.Join(", ", effects));
 		// Within 20 units ahead: obstacles, boxes, batteries, elevators and power-ups by name, notes counted.
 		var ahead = Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
 			.Where(c => c.enabled && c.isTrigger && c.transform.position.x > p.x - 1f && c.transform.position.x < p.x + 20f && !c.attachedRigidbody)

@@ -80,6 +80,46 @@ public static class Scenes
 		}).ToList();
 	}
 
+	/// <summary>A burst of particles that removes itself once they are gone.</summary>
+	static GameObject Particles(string name, float lifetime)
+	{
+		GameObject go = Prefab(name);
+		Add<ParticleSystem>(go, p => { p.loop = false; p.duration = 0.2f; p.startLifetime = lifetime; });
+		Add<CFX_AutoDestructShuriken>(go);
+		return go;
+	}
+
+	static AnimationClip Clip(Animation animation, string name, float length)
+	{
+		AnimationClip clip = new AnimationClip { name = name, length = length };
+		animation.AddClip(clip, name);
+		return clip;
+	}
+
+	/// <summary>A colour flash over the chosen character's material, off until its effect shows it.</summary>
+	static PingPongColor Flash(GameObject parent, string name, Color color)
+	{
+		return Add<PingPongColor>(Hidden(name, parent), p => { p.colorNameInShader = ""; p.toColor = color; p.lerpTime = 0.25f; });
+	}
+
+	/// <summary>A power-up's mesh: it goes onto the chosen character's bone and hides until its effect shows it.</summary>
+	static GameObject BoneMesh(GameObject parent, string name, PlayerMesh mesh, string bone, float z)
+	{
+		GameObject go = New(name, parent);
+		Add<MeshRenderer>(go);
+		Add<AttachOnBone>(go, a => { a.playerMesh = mesh; a.bonePath = bone; a.offset = new Vector3(0f, 0f, z); a.deactivateOnStart = true; });
+		return go;
+	}
+
+	/// <summary>A pickup's look: a mesh that spins while the camera sees it.</summary>
+	static BecameVisible Spinning(GameObject go)
+	{
+		Add<MeshRenderer>(go);
+		BecameVisible visible = Add<BecameVisible>(go);
+		Add<Spin>(go, s => { s.becameVisible = visible; s.spin = new Vector3(0f, 180f, 0f); });
+		return visible;
+	}
+
 	static UIImageToggleButton Toggle(GameObject parent, string name)
 	{
 		GameObject go = New(name, parent);
@@ -337,6 +377,9 @@ public static class Scenes
 		AddSpot(street.gameObject, "Battery", 0.6f, width * 0.85f, Obj.Battery, 0f, 1f);
 		PlatformInteraction building = Floor(platform, position, Platform.Floor.Building);
 		AddSpot(building.gameObject, "Notes", 1f, 2f, Obj.BonusNote, 0f, 1f, 3f, 1f, 6f, 1f);
+		GameObject billboard = New("Billboard", platform, width / 2f, 6f);
+		Add<MeshRenderer>(billboard, r => r.materials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) });
+		Add<SetOutdoorTexture>(billboard);
 		GameObject end = New("End", platform, width, 0f);
 		Add<ExtensionActivator>(end, a => {
 			a.platformPosition = position;
@@ -354,6 +397,7 @@ public static class Scenes
 		Box(go, 0f, height / 2f, width, height, true);
 		Add<ObstacleCollision>(go, o => o.targetTag = "Boots");
 		Add<ObstacleEvade>(go);
+		Add<ObstacleFX>(go, f => f.brokenParticles = Particles("BrokenParticles", 1f));
 		return go;
 	}
 
@@ -362,6 +406,7 @@ public static class Scenes
 		GameObject go = Prefab(type.ToString());
 		Box(go, 0f, 0f, size, size, true);
 		Add<DestroyObjectOnTrigger>(go, d => d.targetTag = "Player");
+		Spinning(go);
 		return go;
 	}
 
@@ -375,6 +420,7 @@ public static class Scenes
 		Add<ChangeToTriggerOnCollider>(go, c => { c.targetTag = "Platform"; c.sphereRadius = 1f; });
 		Add<PowerUpCollected>(go, p => { p.powerUp = name; p.targetTag = "Player"; });
 		Add<DestroyObjectOnTrigger>(go, d => d.targetTag = "Player");
+		Spinning(go);
 		return go;
 	}
 
@@ -389,11 +435,16 @@ public static class Scenes
 		Add<ExtraNotesOnTrigger>(bonus, s => { s.targetTag = "Player"; s.itemId = "extraNotes"; s.scores = new[] { 5, 7, 10, 15 }; });
 		foreach (GameObject go in new[] { note, bonus }) Add<Magnetic>(go, m => { m.targetTag = "Headphone"; m.acceleration = 60f; });
 		GameObject box = prefabs[Obj.SpecialBox] = Pickup(Obj.SpecialBox, 1f);
-		Add<SpecialBoxCollected>(box, s => s.targetTag = "Player");
+		Add<SpecialBoxCollected>(box, s => { s.targetTag = "Player"; s.fx = Particles("BoxParticles", 1f); s.fxOffset = new Vector3(0f, 1f, -1f); });
 		Add<InvincibilityOnTrigger>(box, s => { s.targetTag = "Player"; s.itemId = "invincibility"; s.invincibilityTimes = new[] { 3f, 4f, 5f, 6f }; });
 		Add<PlatformExtensionBox>(box, s => { s.targetTag = "Player"; s.itemId = "extension"; s.amounts = new[] { 2, 3, 4, 5 }; });
 		Add<DashOnTrigger>(box, s => { s.targetTag = "Player"; s.itemId = "superDash"; s.distances = new[] { 30f, 40f, 50f, 60f }; });
-		Add<Battery>(prefabs[Obj.Battery] = Pickup(Obj.Battery, 0.8f), b => { b.targetTag = "Player"; b.amount = 5f; });
+		GameObject battery = prefabs[Obj.Battery] = Pickup(Obj.Battery, 0.8f);
+		Add<Battery>(battery, b => { b.targetTag = "Player"; b.amount = 5f; });
+		Add<BatteryFX>(battery, f => f.collectedParticles = Particles("BatteryParticles", 1f));
+		// A spark shows when the battery comes into view.
+		Add<ParticleSystem>(battery, p => { p.playOnAwake = false; p.startLifetime = 0.5f; });
+		Add<PlayParticlesOnVisible>(battery, p => { p.becameVisible = battery.GetComponent<BecameVisible>(); p.delay = 0.2f; });
 		prefabs[Obj.Elevator] = Elevator(Prefab("Elevator"), null);
 		prefabs[Obj.Headphone] = PowerUpPickup(Obj.Headphone, PowerUpCollected.PowerUpName.Headphone);
 		prefabs[Obj.Boots] = PowerUpPickup(Obj.Boots, PowerUpCollected.PowerUpName.Boots);
@@ -515,15 +566,47 @@ public static class Scenes
 		GameObject ragdoll = Prefab("Ragdoll");
 		PlayerMesh mesh = Add<PlayerMesh>(player, m => {
 			m.health = health;
-			m.transformsToIgnore = new Transform[0];
 			m.meshConfigs = Enumerable.Range(0, 4).Select(i => {
 				GameObject body = Hidden(((CharacterName)i).ToString(), player);
+				Animation clips = Add<Animation>(body);
+				Add<PlayerAnimation>(body, a => {
+					a.motor = motor; a.moveController = move;
+					a.run = Clip(clips, "run", 0.6f); a.takeoff = Clip(clips, "takeoff", 0.2f); a.upwards = Clip(clips, "upwards", 0.4f);
+					a.flip = Clip(clips, "flip", 0.4f); a.downwards = Clip(clips, "downwards", 0.4f);
+					a.landing = Clip(clips, "landing", 0.3f); a.rolling = Clip(clips, "rolling", 0.5f);
+				});
 				Add<SkinnedMeshRenderer>(New("Mesh", body));
 				New("Head", body, 0f, 1.8f);
 				New("Feet", body);
 				return new PlayerMesh.MeshConfig { name = (CharacterName)i, playable = body, ragdoll = ragdoll };
 			}).ToArray();
 		});
+
+		// The effects: the hit flash, the power-ups' looks (their meshes on the character's head and feet, back home
+		// when their holder is switched off) and the double jump's burst.
+		health.fx = Add<HealthFX>(player, f => {
+			f.health = health; f.playerMesh = mesh; f.colorChanger = Flash(player, "HitFlash", Color.red);
+			f.particles = Particles("HitParticles", 1f); f.particlesOffset = new Vector3(0f, 1f, -1f); f.enabled = false;
+		});
+		Add<InvincibilityFX>(player, f => { f.powerUp = invincibility; f.playerMesh = mesh; f.dash = dash; f.trailRenderer = Hidden("Trail", player); f.colorChanger = Flash(player, "InvincibleFlash", Color.blue); f.enabled = false; });
+		Add<DashFX>(player, f => { f.powerUp = dash; f.playerMesh = mesh; f.comet = Hidden("Comet", player); f.enabled = false; });
+		GameObject headphoneMesh = BoneMesh(magnet, "HeadphoneMesh", mesh, "Head", 0f);
+		Add<HeadphoneFX>(magnet, f => { f.powerUp = headphone; f.dash = dash; f.mesh = headphoneMesh; f.particles = Hidden("HeadphoneParticles", magnet); f.enabled = false; });
+		Add<ReattachObject>(magnet, r => r.objectsToReattach = new[] { headphoneMesh });
+		GameObject leftBoot = BoneMesh(breaker, "LeftBoot", mesh, "Feet", -0.2f), rightBoot = BoneMesh(breaker, "RightBoot", mesh, "Feet", 0.2f);
+		Add<BootsFX>(breaker, f => { f.powerUp = boots; f.dash = dash; f.leftMesh = leftBoot; f.rightMesh = rightBoot; f.enabled = false; });
+		Add<ReattachObject>(breaker, r => r.objectsToReattach = new[] { leftBoot, rightBoot });
+		// Switching characters leaves the power-ups' meshes as their effects set them.
+		mesh.transformsToIgnore = new[] { headphoneMesh.transform, leftBoot.transform, rightBoot.transform };
+		Add<DoubleJumpFX>(player, f => { f.moveController = move; f.particles = Particles("DoubleJumpParticles", 0.5f); f.time = 1f; });
+
+		// The city behind the run scrolls with the camera; the billboards on the roofs take turns at the posters.
+		GameObject skyline = New("Skyline");
+		skyline.transform.position = new Vector3(0f, 8f, 60f);
+		Add<MeshRenderer>(skyline);
+		Add<MaterialOffset>(skyline, o => { o.material = new Material(Shader.Find("Diffuse")) { name = "Skyline" }; o.direction = new Vector2(1f, 0f); });
+		Add<Background>(skyline, b => { b.playerCamera = camera.transform; b.offsetSpeed = 0.5f; });
+		Add<OutdoorManager>(New("OutdoorManager"), o => o.textures = Enumerable.Range(1, 3).Select(i => Resources.Load("Outdoor/Poster" + i) as Texture).ToArray());
 
 		Add<GameManager>(New("GameManager"), g => { g.player = player; g.storage = New("Storage").transform; g.bootsTag = "Boots"; });
 		Add<FloorManager>(New("FloorManager"));
@@ -619,7 +702,7 @@ public static class Scenes
 		Stack(hud, 0, controls, collected, info1, info2);
 		GameObject bar = New("MissionBar", hud, 0f, 300f), toCollectable = Hidden("NextCollectable", hud);
 		Add<UIHUDManager>(hud, h => {
-			h.health = Enumerable.Range(1, 3).Select(i => Sprite(hud, "Life" + i, "hud_lifeOn")).ToArray();
+			h.health = Enumerable.Range(1, 5).Select(i => Sprite(hud, "Life" + i, "hud_lifeOn")).ToArray();
 			h.collectedNotes = new[] { Label(hud, "Notes", "0") };
 			h.distance = new[] { Label(hud, "Distance", "0") };
 			h.energy = Add<UISlider>(New("Energy", hud));

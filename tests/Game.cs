@@ -41,6 +41,28 @@ public class Game : Fixture
 	}
 
 	[Fact]
+	public void TheRunnersClipsTheBackgroundAndTheHitFlashFollowTheRun()
+	{
+		StartRun();
+		Animation clips = GameManager.Player.GetComponentInChildren<Animation>();
+		Vector2 scrolled = UnityEngine.Object.FindObjectOfType<MaterialOffset>().material.mainTextureOffset;
+		Assert.True(clips.IsPlaying("run"));
+		Jump(true);
+		Wait(0.1f);
+		Jump(false);
+		Assert.True(clips.IsPlaying("upwards"));
+		Assert.True(WaitFor(() => clips.IsPlaying("downwards"), 1f));
+		Assert.True(WaitFor(() => clips.IsPlaying("run"), 2f));
+		Assert.NotEqual(scrolled, UnityEngine.Object.FindObjectOfType<MaterialOffset>().material.mainTextureOffset);
+		// A cone in the way: the flash and its particles come on, then go away.
+		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Cone), new Vector3(X + 2f, 0f, 0f), Quaternion.identity, GameManager.Storage);
+		HealthFX flash = GameManager.Player.GetComponent<HealthFX>();
+		Assert.True(WaitFor(() => flash.enabled && Find("HitParticles(Clone)") != null, 1f));
+		Assert.Equal(2, Health.Lives);
+		Assert.True(WaitFor(() => !flash.enabled && Find("HitParticles(Clone)") == null, 3f));
+	}
+
+	[Fact]
 	public void TheTutorialStepsFreezeForEachJumpThenHandOverToNormalMode()
 	{
 		StartGameScene();
@@ -96,6 +118,8 @@ public class Game : Fixture
 		Send("Equips", "OnextraLifeLabelClicked");
 		Assert.Equal("HUD", Shown());
 		Assert.Equal(4, Health.Lives);
+		Assert.Equal("hud_lifeOn", Find("Life4").GetComponent<UISprite>().spriteName);
+		Assert.Null(Find("Life5"));
 		Assert.Equal(100, Wallet.GetCurrentCoins());
 
 		Key(KeyCode.Escape);
@@ -133,6 +157,8 @@ public class Game : Fixture
 		Assert.True(WaitFor(() => headphone.enabled, 6f));
 		Assert.True(Profile.HeadphoneCollected);
 		Assert.True(headphone.UsingEffect);
+		Assert.Equal("Head", Find("HeadphoneMesh").transform.parent.name);
+		Assert.NotNull(Find("HeadphoneParticles"));
 		Assert.True(WaitFor(() => Find("PowerUpInfo2") != null && Time.timeScale == 0f, 6f));
 		Send("HUD", "OnPowerUpResumeClicked");
 		Assert.Equal(1f, Time.timeScale);
@@ -151,6 +177,7 @@ public class Game : Fixture
 		Boots boots = GameManager.Player.GetComponentInChildren<Boots>();
 		Assert.True(WaitFor(() => boots.enabled, 6f));
 		Assert.Equal(2, GameManager.Player.GetComponent<MoveController>().JumpCount);
+		Assert.Equal("Feet", Find("LeftBoot").transform.parent.name);
 		Assert.True(WaitFor(() => Find("PowerUpInfo2") != null, 6f));
 		Send("HUD", "OnPowerUpResumeClicked");
 		// Two presses: one from the roof, one in the air.
@@ -169,8 +196,10 @@ public class Game : Fixture
 			GameManager.OnDoubleJump -= onDouble;
 		}
 		Assert.Equal(1, jumps);
+		Assert.True(WaitFor(() => Find("DoubleJumpParticles(Clone)") != null, 2f));
 		// With the headphone's magnet on too, the boots still reach the obstacles and break them.
 		Assert.True(WaitFor(() => GameManager.Obstacles > 0, 12f));
+		Assert.NotNull(Find("BrokenParticles(Clone)"));
 	}
 
 	[Fact]
@@ -182,12 +211,16 @@ public class Game : Fixture
 		Dash dash = GameManager.Player.GetComponent<Dash>();
 		float x = X;
 		Assert.True(WaitFor(() => dash.enabled, 1f));
+		Assert.NotNull(Find("Comet"));
+		Assert.NotNull(Find("BoxParticles(Clone)"));
 		Assert.True(Health.Invincible);
 		Assert.NotNull(Find("Extension"));
 		Assert.True(WaitFor(() => !dash.enabled, 10f));
 		Assert.True(X > x + 30f);
 		Assert.True(Health.Invincible);
+		Assert.True(Find("Trail") != null && Find("Comet") == null);
 		Assert.True(WaitFor(() => !Health.Invincible, 1.5f));
+		Assert.Null(Find("Trail"));
 		Assert.True(GameCycle.playing);
 	}
 

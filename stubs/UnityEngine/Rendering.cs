@@ -61,20 +61,27 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		private Material[] materialList = new Material[0];
+		private int materialsOwner;
 		private bool visible;
 		private static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
 
 		public bool isVisible { get { return visible; } }
 
-		/// <summary>The materials; a renderer given none has one plain material.</summary>
+		/// <summary>The materials; a renderer given none has one plain material. A copy made by Instantiate gets its own
+		/// materials the first time it asks for them, as Unity instances them per renderer.</summary>
 		public Material[] materials
 		{
 			get
 			{
 				if (materialList.Length == 0) materialList = new[] { new Material(Shader.Find("Diffuse")) };
+				if (materialsOwner != GetInstanceID()) materials = materialList.Select(m => new Material(m)).ToArray();
 				return materialList;
 			}
-			set { materialList = value; }
+			set
+			{
+				materialList = value;
+				materialsOwner = GetInstanceID();
+			}
 		}
 
 		public Material material
@@ -220,6 +227,8 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
+		/// <summary>Seconds the clip lasts (an asset's value; the scenes set it).</summary>
+		public float length = 1f;
 	}
 
 	/// <summary>The state of one clip in an Animation (a view on the Animation's lists).</summary>
@@ -243,19 +252,42 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Plays clips by name: it keeps which clip plays and which wait in the queue; no time passes in it.</summary>
+	/// <summary>Plays clips by name: it keeps which clip plays and which wait in the queue. A clip that plays once ends
+	/// after its length in game time, and the next queued clip plays on from there.</summary>
 	public class Animation : Behaviour
 	{
 		public WrapMode wrapMode;
 		internal List<string> names = new List<string>();
 		internal List<WrapMode> wrapModes = new List<WrapMode>();
+		private List<AnimationClip> clips = new List<AnimationClip>();
 		private string playing;
+		private float playStart;
 		private List<string> queued = new List<string>();
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			names.Add(newName);
+			clips.Add(clip);
 			wrapModes.Add(WrapMode.Default);
+		}
+
+		/// <summary>Ends the clips that played once and have run their length, handing on to the queue.</summary>
+		private void Advance()
+		{
+			while (playing != null)
+			{
+				int i = names.IndexOf(playing);
+				if ((wrapModes[i] == WrapMode.Default ? wrapMode : wrapModes[i]) != WrapMode.Once || Time.time < playStart + clips[i].length) return;
+				playStart += clips[i].length;
+				playing = queued.Count > 0 ? queued[0] : null;
+				if (queued.Count > 0) queued.RemoveAt(0);
+			}
+		}
+
+		public bool IsPlaying(string name)
+		{
+			Advance();
+			return playing == name;
 		}
 
 		public AnimationState this[string name]
@@ -276,6 +308,7 @@ namespace UnityEngine
 		{
 			if (!names.Contains(animation)) return false;
 			playing = animation;
+			playStart = Time.time;
 			queued.Clear();
 			return true;
 		}
@@ -283,6 +316,7 @@ namespace UnityEngine
 		public AnimationState PlayQueued(string animation, QueueMode queue)
 		{
 			if (!names.Contains(animation)) return null;
+			Advance();
 			if (queue == QueueMode.PlayNow || playing == null) Play(animation, PlayMode.StopSameLayer);
 			else queued.Add(animation);
 			return this[animation];
