@@ -17,9 +17,18 @@ public class ContentStack : MonoBehaviour {
 	public int defaultScreen = -1;
 
 	private Stack<GameObject> shown = new Stack<GameObject> ();
+	private List<TransformChildrenState> states;
 	private ContentManager manager;
 
 	public static event Action<string, string> OnScreenChanged;
+
+	/// <summary>
+	/// Notes the active flags of each sub-screen as the scene laid it out.
+	/// </summary>
+	void Awake ()
+	{
+		states = screens.ConvertAll (screen => new TransformChildrenState (screen.transform));
+	}
 
 	public void ShowFirstScreen ()
 	{
@@ -63,6 +72,7 @@ public class ContentStack : MonoBehaviour {
 		shown.Pop ().SetActiveRecursively (false);
 		if (shown.Count > 0 && camera.enabled) {
 			shown.Peek ().SetActiveRecursively (true);
+			states [screens.IndexOf (shown.Peek ())].Restore ();
 		}
 		Changed (previous);
 	}
@@ -84,7 +94,8 @@ public class ContentStack : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// While the screen itself is hidden, the sub-screen is only noted; it appears with the screen.
+	/// While the screen itself is hidden, the sub-screen is only noted; it appears with the screen,
+	/// as laid out, with what was made in it since.
 	/// </summary>
 	void Show (int index, bool accumulative)
 	{
@@ -95,6 +106,7 @@ public class ContentStack : MonoBehaviour {
 		shown.Push (screens [index]);
 		if (camera.enabled) {
 			screens [index].SetActiveRecursively (true);
+			states [index].Restore ();
 		}
 		Changed (previous);
 	}

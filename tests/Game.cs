@@ -133,7 +133,10 @@ public class Game : Fixture
 		Assert.True(WaitFor(() => headphone.enabled, 6f));
 		Assert.True(Profile.HeadphoneCollected);
 		Assert.True(headphone.UsingEffect);
+		Assert.True(WaitFor(() => Find("PowerUpInfo1") != null, 6f));
+		Assert.False(Find("PowerUpInfo1").transform.Find("Boots").gameObject.active);
 		Assert.True(WaitFor(() => Find("PowerUpInfo2") != null && Time.timeScale == 0f, 6f));
+		Assert.False(Find("PowerUpInfo2").transform.Find("Boots").gameObject.active);
 		Send("HUD", "OnPowerUpResumeClicked");
 		Assert.Equal(1f, Time.timeScale);
 		// A note above the runner's reach comes to it.
@@ -151,7 +154,10 @@ public class Game : Fixture
 		Boots boots = GameManager.Player.GetComponentInChildren<Boots>();
 		Assert.True(WaitFor(() => boots.enabled, 6f));
 		Assert.Equal(2, GameManager.Player.GetComponent<MoveController>().JumpCount);
+		Assert.True(WaitFor(() => Find("PowerUpInfo1") != null, 6f));
+		Assert.False(Find("PowerUpInfo1").transform.Find("Headphones").gameObject.active);
 		Assert.True(WaitFor(() => Find("PowerUpInfo2") != null, 6f));
+		Assert.False(Find("PowerUpInfo2").transform.Find("Headphones").gameObject.active);
 		Send("HUD", "OnPowerUpResumeClicked");
 		// Two presses: one from the roof, one in the air.
 		int jumps = 0;
