@@ -80,9 +80,10 @@ public static class Scenes
 		}).ToList();
 	}
 
-	static UIImageToggleButton Toggle(GameObject parent, string name)
+	static UIImageToggleButton Toggle(GameObject parent, string name, GameObject target)
 	{
 		GameObject go = New(name, parent);
+		Add<UIButtonMessage>(go, b => { b.target = target; b.functionName = "Toggle" + name; });
 		return Add<UIImageToggleButton>(go, t => { t.image = Sprite(go, "Image"); t.onSprite = name + "_on"; t.offSprite = name + "_off"; });
 	}
 
@@ -236,7 +237,7 @@ public static class Scenes
 		GameObject options = New("Options", main), credits = New("Credits", main);
 		Label(credits, "Text", "Made with a Unity stand-in");
 		Stack(main, -1, options, credits);
-		Add<UIMainMenuManager>(main, m => { m.missions = MissionSlots(options, 3); m.fxButton = Toggle(options, "Sound"); m.musicButton = Toggle(options, "Music"); });
+		Add<UIMainMenuManager>(main, m => { m.missions = MissionSlots(options, 3); m.fxButton = Toggle(options, "Sound", main); m.musicButton = Toggle(options, "Music", main); });
 
 		GameObject choose = manager.chooseCharacter = Screen("ChooseCharacter", content);
 		Color[] backgrounds = { new Color(0.9f, 0.3f, 0.2f, 1f), new Color(0.2f, 0.5f, 0.9f, 1f), new Color(0.3f, 0.8f, 0.3f, 1f), new Color(0.8f, 0.6f, 0.1f, 1f) };
@@ -636,7 +637,7 @@ public static class Scenes
 
 		GameObject pause = manager.pause = Screen("Pause", content);
 		Label(pause, "Buttons", "RESUME  RESTART  QUIT  MUSIC  SOUND");
-		Add<UIPauseManager>(pause, p => { p.missions = MissionSlots(pause, 3); p.fxButton = Toggle(pause, "Sound"); p.musicButton = Toggle(pause, "Music"); });
+		Add<UIPauseManager>(pause, p => { p.missions = MissionSlots(pause, 3); p.fxButton = Toggle(pause, "Sound", pause); p.musicButton = Toggle(pause, "Music", pause); });
 
 		GameObject results = manager.results = Screen("Results", content);
 		GameObject gc = Hidden("GC", results), buttons = New("Buttons", results), skip = New("Skip", results);
