@@ -20,4 +20,8 @@ public class UIImageToggleButton : MonoBehaviour {
 			image.spriteName = on ? onSprite : offSprite;
 		}
 	}
+	
+	void OnClick() {
+		isOn = !isOn;
+	}
 }

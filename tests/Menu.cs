@@ -30,8 +30,10 @@ public class Menu : Fixture
 		Assert.Equal("Options", Shown());
 		Assert.Equal(new[] { "Beethoven - Novice", "Breaking Bad - Novice", "Beethoven - Regular" }, new[] { 1, 2, 3 }.Select(i => Label("Mission" + i, "Title")));
 		Assert.Equal("Music_on", Sprite("Music", "Image"));
-		Send("MainMenu", "ToggleMusic");
-		Send("MainMenu", "ToggleSound");
+		Send("Music", "OnClick");
+		Send("Sound", "OnClick");
+		Assert.Equal("Music_off", Sprite("Music", "Image"));
+		Assert.Equal("Sound_off", Sprite("Sound", "Image"));
 		Assert.False(MusicManager.IsOn());
 		Assert.False(FXManager.IsOn());
 		Key(KeyCode.Escape);
@@ -40,6 +42,9 @@ public class Menu : Fixture
 		Send("MainMenu", "ShowFirstScreen");
 		Assert.Equal("Music_off", Sprite("Music", "Image"));
 		Assert.Equal("Sound_off", Sprite("Sound", "Image"));
+		Send("Music", "OnClick");
+		Assert.Equal("Music_on", Sprite("Music", "Image"));
+		Assert.True(MusicManager.IsOn());
 	}
 
 	[Fact]
