@@ -159,7 +159,10 @@ public class Game : Fixture
 		Assert.True(headphone.UsingEffect);
 		Assert.Equal("Head", Find("HeadphoneMesh").transform.parent.name);
 		Assert.NotNull(Find("HeadphoneParticles"));
+		Assert.True(WaitFor(() => Find("PowerUpInfo1") != null, 6f));
+		Assert.False(Find("PowerUpInfo1").transform.Find("Boots").gameObject.active);
 		Assert.True(WaitFor(() => Find("PowerUpInfo2") != null && Time.timeScale == 0f, 6f));
+		Assert.False(Find("PowerUpInfo2").transform.Find("Boots").gameObject.active);
 		Send("HUD", "OnPowerUpResumeClicked");
 		Assert.Equal(1f, Time.timeScale);
 		// A note above the runner's reach comes to it.
@@ -178,7 +181,10 @@ public class Game : Fixture
 		Assert.True(WaitFor(() => boots.enabled, 6f));
 		Assert.Equal(2, GameManager.Player.GetComponent<MoveController>().JumpCount);
 		Assert.Equal("Feet", Find("LeftBoot").transform.parent.name);
+		Assert.True(WaitFor(() => Find("PowerUpInfo1") != null, 6f));
+		Assert.False(Find("PowerUpInfo1").transform.Find("Headphones").gameObject.active);
 		Assert.True(WaitFor(() => Find("PowerUpInfo2") != null, 6f));
+		Assert.False(Find("PowerUpInfo2").transform.Find("Headphones").gameObject.active);
 		Send("HUD", "OnPowerUpResumeClicked");
 		// Two presses: one from the roof, one in the air.
 		int jumps = 0;
