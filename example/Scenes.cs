@@ -396,10 +396,16 @@ public static class Scenes
 		GameObject go = Prefab(type.ToString());
 		go.layer = obstacleLayer;
 		Box(go, 0f, height / 2f, width, height, true);
+		Breakable(go);
+		return go;
+	}
+
+	/// <summary>What the runner hits or evades, and the boots break into particles.</summary>
+	static void Breakable(GameObject go)
+	{
 		Add<ObstacleCollision>(go, o => o.targetTag = "Boots");
 		Add<ObstacleEvade>(go);
 		Add<ObstacleFX>(go, f => f.brokenParticles = Particles("BrokenParticles", 1f));
-		return go;
 	}
 
 	static GameObject Pickup(Obj type, float size)
@@ -499,8 +505,7 @@ public static class Scenes
 		foreach (float x in new[] { 20f, 36f }) {
 			GameObject cone = New("Cone", tutorial, x, 0f);
 			Box(cone, 0f, x > 30f ? 0.9f : 0.5f, 1f, x > 30f ? 1.8f : 1f, true);
-			Add<ObstacleCollision>(cone, o => o.targetTag = "Boots");
-			Add<ObstacleEvade>(cone);
+			Breakable(cone);
 		}
 		Add<InitialPlatform>(platform, p => { p.normalInteractions = new[] { street }; p.tutorialInteraction = tutorialInteraction; });
 		return platform;
