@@ -112,12 +112,11 @@ public static class Scenes
 	}
 
 	/// <summary>A pickup's look: a mesh that spins while the camera sees it.</summary>
-	static BecameVisible Spinning(GameObject go)
+	static void Spinning(GameObject go)
 	{
 		Add<MeshRenderer>(go);
 		BecameVisible visible = Add<BecameVisible>(go);
 		Add<Spin>(go, s => { s.becameVisible = visible; s.spin = new Vector3(0f, 180f, 0f); });
-		return visible;
 	}
 
 	static UIImageToggleButton Toggle(GameObject parent, string name, GameObject target)
