@@ -324,7 +324,7 @@ public static class Scenes
 	}
 
 	/// <summary>A spawn spot that draws one kind of object at the given x, y pairs (its own single config).</summary>
-	static void AddSpot(GameObject floor, string title, float probability, float x, Obj type, params float[] xy)
+	public static void AddSpot(GameObject floor, string title, float probability, float x, Obj type, params float[] xy)
 	{
 		// Spot, Config and Draw share one object, so each finds the others however its object is woken.
 		GameObject spot = New(title, floor, x, 0f);
@@ -420,7 +420,6 @@ public static class Scenes
 	static GameObject PowerUpPickup(Obj type, PowerUpCollected.PowerUpName name)
 	{
 		GameObject go = Prefab(type.ToString());
-		go.tag = "Platform";
 		Add<Rigidbody>(go);
 		Add<CapsuleCollider>(go, c => { c.radius = 0.5f; c.height = 1f; });
 		Add<ChangeToTriggerOnCollider>(go, c => { c.targetTag = "Platform"; c.sphereRadius = 1f; });

@@ -22,7 +22,7 @@ public class AdvancedJumpMovementMotor : JumpMovementMotor {
 
     }
 
-    void OnDestory () {
+    void OnDestroy () {
 		motor.OnGrounded -= OnGrounded;
     }
 

@@ -82,7 +82,7 @@ public class AdvancedMovementMotor : MonoBehaviour {
             // Along-slope part of gravity, cancelled below so the player does not slide.
             Vector3 gravityForce = Physics.gravity - Vector3.Dot(hit.normal, Physics.gravity) * hit.normal;
             // Calculate the force to apply
-            Vector3 velocityChange = motor.Smooth * Vector3.ClampMagnitude(relativeRunningVelocity * motor.rigidbody.mass - motor.rigidbody.velocity, motor.Speed) - gravityForce * motor.rigidbody.mass;
+            Vector3 velocityChange = motor.Smooth * Vector3.ClampMagnitude(relativeRunningVelocity - motor.rigidbody.velocity, motor.Speed) - gravityForce;
             motor.rigidbody.AddForce(velocityChange, ForceMode.Acceleration);
         } else {
             Vector3 velocityChange = motor.Smooth * Vector3.ClampMagnitude(runVelocity - motor.rigidbody.velocity, motor.Speed);

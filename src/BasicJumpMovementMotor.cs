@@ -16,7 +16,7 @@ public class BasicJumpMovementMotor : JumpMovementMotor {
         motor.OnGrounded += OnGrounded;
     }
 
-    void OnDestory () {
+    void OnDestroy () {
 		motor.OnGrounded -= OnGrounded;
     }
 

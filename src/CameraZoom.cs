@@ -45,6 +45,12 @@ public class CameraZoom : MonoBehaviour
 	
 	private void OnDisable()
 	{
+		// The zoom's time scale goes back to normal, unless something else (a pause, an info
+		// screen) has set its own since.
+		if (Time.timeScale == this.timeScale)
+		{
+			Time.timeScale = 1f;
+		}
 		if (GameplayCamera.Instance)
 		{
 			GameplayCamera.Instance.enabled = true;

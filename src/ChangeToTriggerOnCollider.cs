@@ -13,8 +13,8 @@ public class ChangeToTriggerOnCollider : MonoBehaviour {
 	}
 
 	void OnCollisionEnter (Collision collision) {
-		// Compares the tags of both colliders; targetTag is not used here.
-		if(collider.tag != collision.collider.tag) {
+		// Only a hit on a collider tagged targetTag counts.
+		if(collision.collider.tag != targetTag) {
 			return;
 		}
 	

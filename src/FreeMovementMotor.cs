@@ -53,7 +53,7 @@ public class FreeMovementMotor : MonoBehaviour {
 			// Gravity minus its normal component is the part that pulls along the slope;
 			// subtracting it stops sliding back.
 			Vector3 antiGravity = Physics.gravity - Vector3.Dot(hit.normal, Physics.gravity) * hit.normal;
-			Vector3 velChange = motor.Smooth * Vector3.ClampMagnitude(trackVelocity * motor.rigidbody.mass - motor.rigidbody.velocity, motor.Speed) - antiGravity * motor.rigidbody.mass;
+			Vector3 velChange = motor.Smooth * Vector3.ClampMagnitude(trackVelocity - motor.rigidbody.velocity, motor.Speed) - antiGravity;
 
 			motor.rigidbody.AddForce(velChange, ForceMode.Acceleration);
 		} else {

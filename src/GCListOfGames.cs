@@ -182,9 +182,9 @@ public class GCListOfGames : ScriptableObject
 			item.itemPos = position;
 			gameList.Add (item);
 		}
-		// Throws when the game list is empty. Content height reaches the last item's top plus one
-		// label height, e.g. 470 + 45 = 515 for a single row in portrait.
-		scrollEndRect = new Rect (scrollRect.x,scrollRect.y-10, scrollRect.width-45, gameList [gameList.Count-1].itemPos.y  + lableSize);
+		// Content height reaches the last item's top (startPos with no items) plus one label
+		// height, e.g. 470 + 45 = 515 for a single row in portrait.
+		scrollEndRect = new Rect (scrollRect.x,scrollRect.y-10, scrollRect.width-45, position.y  + lableSize);
 		skipButton=new GUIStyle();
 		skipButton.normal.background = Resources.Load("GcGameList/Continue_on") as Texture2D;
 		skipButton.active.background = Resources.Load("GcGameList/Continue_off") as Texture2D;
@@ -253,14 +253,17 @@ public class GCListOfGames : ScriptableObject
 				// Y is flipped because touch positions count from the bottom of the screen while
 				// GUI coordinates count from the top.
 				_Y = Screen.height - touch.position.y;
+				diff = 0.0f;
 			}
 			if (touch.phase == TouchPhase.Moved) {
 				diff = (Screen.height - touch.position.y) - _Y;
 				_Y = Screen.height - touch.position.y;
+			} else if (touch.phase == TouchPhase.Stationary) {
+				diff = 0.0f;
 			} else if (touch.phase == TouchPhase.Ended) {
-				// Release speed is the last frame's drag distance divided by that frame's time;
-				// any nonzero value starts the glide.
-				_speed = Mathf.Abs (diff) / Time.deltaTime;
+				// Release speed is the last frame's drag distance divided by that frame's time
+				// (none on a frame of no time, as while paused); any nonzero value starts the glide.
+				_speed = (Time.deltaTime > 0) ? Mathf.Abs (diff) / Time.deltaTime : 0.0f;
 							if ((int)_speed != 0) {
 								_autoSlide = true;
 							}
@@ -268,8 +271,8 @@ public class GCListOfGames : ScriptableObject
 					}
 		}
 
-		// Applied every frame, so a diff left over from the last drag keeps moving the view until
-		// a glide ends and resets it.
+		// Applied every frame: the drag while the finger moves, then the glide until it ends and
+		// resets diff.
 		scrollPosition.y -= diff;
 	}
 

@@ -184,7 +184,6 @@ public class GCLoginPage : ScriptableObject
 		// The reset form's email is cleared on every frame while the request is pending; the
 		// overlay closes only when the reply message contains "Sent".
 		if (resetClick) {
-			uName=string.Empty;
 			uEmail=string.Empty;
 			if(GCManager.resetAPIDone){
 				resetClick=false;

@@ -51,8 +51,8 @@ public class HealthFX : MonoBehaviour {
     }
 
     void OnEnable () {
-        // Adds rather than sets, so a hit while already flashing extends the timer; e.g. 0.5 left
-        // plus 2 gives 2.5.
+        // OnDisable leaves the timer at 0, so this starts a full flash; a hit while already
+        // flashing is extended in OnHit, e.g. 0.5 left plus 2 gives 2.5.
         timeToWait += time;
         colorChanger.gameObject.active = true;
     }
@@ -81,7 +81,9 @@ public class HealthFX : MonoBehaviour {
         // These particles are never destroyed here; they stay parented to the player.
         GameObject newParticles = (GameObject) Instantiate(particles, pos, particles.transform.rotation);
         newParticles.transform.parent = cachedTransform;
-        // Enabling triggers OnEnable and restarts the countdown.
+        // A hit while flashing extends the countdown; otherwise enabling starts it through OnEnable.
+        if(enabled)
+            timeToWait += time;
         enabled = true;
     }
 }

@@ -58,7 +58,7 @@ public class InvokeHelper : MonoBehaviour {
 			return;
 		
 		// Only the head of the queue is checked, so at most one call is made per frame. The queue
-		// is ordered by requested delay, not by due time.
+		// is ordered by due time.
 		if(Time.realtimeSinceStartup - nextMethod.startTime >= nextMethod.time) {
 			nextMethod.monoBehaviour.Invoke(nextMethod.methodName, 0);
 			methodsToInvoke.Remove(nextMethod);
@@ -85,7 +85,7 @@ public class InvokeHelper : MonoBehaviour {
 		MethodToInvoke mti = new MethodToInvoke(monoBehaviour, methodName, time);
 		methodsToInvoke.Add(mti);
 		methodsToInvoke.Sort(delegate(MethodToInvoke x, MethodToInvoke y) {
-			return x.time < y.time ? -1 : 1;
+			return x.startTime + x.time < y.startTime + y.time ? -1 : 1;
 		});
 		
 		nextMethod = methodsToInvoke[0];

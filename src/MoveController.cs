@@ -118,6 +118,7 @@ public class MoveController : MonoBehaviour {
 		GameCycle.OnGameModeChanged -= OnGameModeChanged;
 		GameCycle.OnGameReset -= OnGameReset;
 		GameCycle.OnGameOver -= OnGameOver;
+		GameContentManager.OnJumpButton -= OnJumpPress;
 
 		GameManager.OnHeadphoneCollected -= OnHeadphoneCollected;
 		GameManager.OnBootsCollected -= OnBootsCollected;

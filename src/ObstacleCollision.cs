@@ -16,7 +16,7 @@ public class ObstacleCollision : MonoBehaviour
 	{
         string tag = other.gameObject.tag;
         // Switched off before anything else so a second trigger cannot count the same obstacle
-        // twice.
+        // twice; back on when what touched it is neither the target nor a player.
         collider.enabled = false;
 		if (tag == targetTag)
         {
@@ -25,8 +25,10 @@ public class ObstacleCollision : MonoBehaviour
         else
         {
             Health health = other.GetComponent<Health>();
-            if (!health)
+            if (!health) {
+                collider.enabled = true;
                 return ;
+            }
             // An invincible player breaks the obstacle rather than taking the hit.
             if (health.Invincible)
                 Destroy(tag);

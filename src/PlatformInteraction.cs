@@ -31,9 +31,8 @@ public class PlatformInteraction : MonoBehaviour
 
 		specialBoxSpot = spots.Find(s => s.title == "SpecialBox" || s.title == "Special Box");
 		batterySpot = spots.Find(s => s.title == "Battery");
-		// Special spots are held apart so that the normal loop skips them; note that "Special Box"
-		// is found but not removed.
-		spots.RemoveAll(s => s.title == "SpecialBox" || s.title == "Battery");
+		// Special spots are held apart so that the normal loop skips them.
+		spots.RemoveAll(s => s.title == "SpecialBox" || s.title == "Special Box" || s.title == "Battery");
 	}
 
 	void OnDestroy()

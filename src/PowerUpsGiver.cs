@@ -61,11 +61,11 @@ public class PowerUpsGiver : MonoBehaviour
 	
 	private void OnGameInit(GameMode gameMode)
 	{
+		this.distance = -1f;
 		if (GameMode.Normal != gameMode)
 		{
 			return;
 		}
-		this.distance = -1f;
 		if (!Profile.HeadphoneCollected)
 		{
 			// With more runs recorded than the threshold, the power-up is placed at once at the

@@ -12,13 +12,18 @@ public class TutorialFreeJumps : MonoBehaviour {
 		// Passes jump presses to the runner once the player enters, until Normal mode.
 		GameContentManager.OnJumpButton += moveController.OnJumpPress;
 
-		// Not removed here, so each entry adds another subscription.
+		// Removed again in Normal mode or when destroyed.
 		GameCycle.OnGameModeChanged += OnGameModeChanged;
 	}
 
 	void OnGameModeChanged (GameMode gameMode) {
 		if(gameMode == GameMode.Normal) {
 			GameContentManager.OnJumpButton -= moveController.OnJumpPress;
+			GameCycle.OnGameModeChanged -= OnGameModeChanged;
 		}
+	}
+
+	void OnDestroy () {
+		GameCycle.OnGameModeChanged -= OnGameModeChanged;
 	}
 }

@@ -33,15 +33,14 @@ public class UIResultsManager : MonoBehaviour {
 	/// runs Start again.
 	/// </summary>
 	void OnCameraChanged(GameObject go) {
-		// Halts animation coroutines left from an earlier showing before deciding whether to start
-		// new ones.
-		StopAllCoroutines();
-		
 		if (GCUserDetails.GetInstance().isLoggedIn) {
 			gcResult.Enable();
 		}
 		
 		if (this.gameObject == go && !animated) {
+			// Halts animation coroutines left from an earlier showing before starting new ones.
+			StopAllCoroutines();
+			
 			foreach (GameObject g in skipButtons) {
 				g.SetActiveRecursively(true);
 			}

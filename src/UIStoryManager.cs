@@ -14,6 +14,10 @@ public class UIStoryManager : MonoBehaviour {
 	void Awake() {
 		GameCycle.OnGameReset += OnGameReset;
 	}
+	
+	void OnDestroy() {
+		GameCycle.OnGameReset -= OnGameReset;
+	}
 
 	// Use this for initialization
 	void Start () {

@@ -59,7 +59,24 @@ public class Game : Fixture
 		HealthFX flash = GameManager.Player.GetComponent<HealthFX>();
 		Assert.True(WaitFor(() => flash.enabled && Find("HitParticles(Clone)") != null, 1f));
 		Assert.Equal(2, Health.Lives);
+		// A second hit while it flashes makes the flash last on past the first one's end.
+		Wait(1f);
+		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Cone), new Vector3(X + 2f, 0f, 0f), Quaternion.identity, GameManager.Storage);
+		Assert.True(WaitFor(() => Health.Lives == 1, 1f));
+		Wait(1f);
+		Assert.True(flash.enabled);
 		Assert.True(WaitFor(() => !flash.enabled && Find("HitParticles(Clone)") == null, 3f));
+	}
+
+	[Fact]
+	public void APowerUpThatFallsThroughAnObstacleLandsForTheRunnerAndTheObstacleStillHits()
+	{
+		StartRun();
+		Wait(1f);
+		Vector3 ahead = new Vector3(X + 8f, 0f, 0f);
+		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Cone), ahead, Quaternion.identity, GameManager.Storage);
+		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Headphone), ahead + new Vector3(0f, 4f, 0f), Quaternion.identity, GameManager.Storage);
+		Assert.True(WaitFor(() => Profile.HeadphoneCollected && Health.Lives == 2, 2f));
 	}
 
 	[Fact]

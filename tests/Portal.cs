@@ -37,6 +37,17 @@ public class Portal : Fixture, IDisposable
 		Assert.True(Shows("USER NAME"));
 	}
 
+	/// <summary>Ann registered, then her name and that password sent from the login page.</summary>
+	void LogIn(string password)
+	{
+		OpenLogin("http://127.0.0.1:" + server.Port);
+		GCManager.MakeCall(GCManager.APICall.RegisterUser, "ann@example.org", "Ann", "secret", "secret");
+		Reply(() => GCManager.registerAPIDone);
+		Fill(920, 260, "Ann");
+		Fill(920, 445, password);
+		Click(1086, 580);
+	}
+
 	static void Reply(Func<bool> shown) { Assert.True(WaitFor(shown, 10f, 20), GCManager.errorMsg); }
 
 	[Fact]
@@ -57,17 +68,31 @@ public class Portal : Fixture, IDisposable
 		Assert.True(GCUserDetails.GetInstance().isLoggedIn);
 		Assert.Equal("Ann", PlayerPrefs.GetString("User_Name"));
 		Assert.Equal("Sky Garden", GCManager.gameList[0].itemName);
+		// A drag on the list released while time stands still (as the results' log-in prompt leaves it)
+		// starts no endless glide that sets the game going again.
+		Time.timeScale = 0f;
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended }) {
+			Input.SetTouches(new[] { new Touch { phase = phase, position = new Vector2(640f, phase == TouchPhase.Began ? 400f : 380f) } });
+			Engine.Step(Frame);
+		}
+		Wait(0.2f);
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AGamesListTheServerCannotSendOpensEmpty()
+	{
+		LogIn("secret");
+		Reply(() => GCUserDetails.GetInstance().isLoggedIn);
+		server.Stop();
+		Reply(() => Shows("GC: 0") && !GCManager.loading);
+		Assert.Empty(GCManager.gameList);
 	}
 
 	[Fact]
 	public void AWrongPasswordIsRefusedAndAResetNeedsAKnownEMail()
 	{
-		OpenLogin("http://127.0.0.1:" + server.Port);
-		GCManager.MakeCall(GCManager.APICall.RegisterUser, "ann@example.org", "Ann", "secret", "secret");
-		Reply(() => GCManager.registerAPIDone);
-		Fill(920, 260, "Ann");
-		Fill(920, 445, "wrong");
-		Click(1086, 580);
+		LogIn("wrong");
 		Reply(() => GCManager.errorMsg == "Wrong user name or password" && Shows("USER NAME"));
 		Assert.False(GCUserDetails.GetInstance().isLoggedIn);
 		Click(914, 736); // reset password
@@ -79,6 +104,7 @@ public class Portal : Fixture, IDisposable
 		Fill(920, 445, "ann@example.org");
 		Click(921, 574);
 		Reply(() => GCManager.errorMsg.StartsWith("Sent") && Shows("USER NAME"));
+		Assert.True(Shows("<Ann>"));
 	}
 
 	[Fact]

@@ -59,6 +59,53 @@ public class Rules : Fixture
 	}
 
 	[Fact]
+	public void ASpecialBoxSpotTitledWithASpaceKeepsTheBoxesSpacing()
+	{
+		StartRun();
+		// Far past the last box one more is placed; just past that one, none.
+		float x = GameManager.Player.transform.position.x;
+		foreach (float ahead in new[] { 500f, 10f }) {
+			x += ahead;
+			GameObject platform = Scenes.New("Platform", null, x, 0f);
+			platform.active = false;
+			PlatformPosition position = platform.AddComponent<PlatformPosition>();
+			GameObject floor = Scenes.New("Street", platform);
+			floor.AddComponent<PlatformInteraction>().platformPosition = position;
+			Scenes.AddSpot(floor, "Special Box", 1f, 0f, Platform.InteractionObject.SpecialBox, 0f, 1.5f);
+			platform.SetActiveRecursively(true);
+			position.Created();
+			Wait(0.5f);
+			Assert.Equal(ahead > 100f ? 1 : 0, floor.GetComponentsInChildren<SpecialBoxCollected>().Length);
+		}
+	}
+
+	/// <summary>Records the calls made on it.</summary>
+	class Calls : MonoBehaviour
+	{
+		public readonly List<string> made = new List<string>();
+		void First() { made.Add("First"); }
+		void Second() { made.Add("Second"); }
+	}
+
+	[Fact]
+	public void InvokeHelperCallsEachMethodWhenItFallsDue()
+	{
+		Calls calls = null;
+		Load(() => {
+			GameObject go = Scenes.New("InvokeHelper");
+			go.AddComponent<InvokeHelper>();
+			calls = go.AddComponent<Calls>();
+		});
+		InvokeHelper.Invoke(calls, "First", 1f);
+		Wait(0.5f);
+		InvokeHelper.Invoke(calls, "Second", 0.8f);
+		Wait(0.6f);
+		Assert.Equal(new[] { "First" }, calls.made);
+		Wait(0.4f);
+		Assert.Equal(new[] { "First", "Second" }, calls.made);
+	}
+
+	[Fact]
 	public void MissionSlotsRefillInPlaceInListOrderUntilMissionsRunOut()
 	{
 		StartRun();
