@@ -12,6 +12,12 @@ public class Game : Fixture
 
 	static float X { get { return GameManager.Player.transform.position.x; } }
 
+	/// <summary>An object of the platforms' kinds put into the run, as a platform spawns it.</summary>
+	static void Place(Platform.InteractionObject type, Vector3 position)
+	{
+		Spawner.Spawn(PlatformObjectManager.GetPrefab(type), position, Quaternion.identity, GameManager.Storage);
+	}
+
 	/// <summary>Runs on without jumping until the runner falls and the results come up.</summary>
 	static void FallOff()
 	{
@@ -55,13 +61,13 @@ public class Game : Fixture
 		Assert.True(WaitFor(() => clips.IsPlaying("run"), 2f));
 		Assert.NotEqual(scrolled, UnityEngine.Object.FindObjectOfType<MaterialOffset>().material.mainTextureOffset);
 		// A cone in the way: the flash and its particles come on, then go away.
-		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Cone), new Vector3(X + 2f, 0f, 0f), Quaternion.identity, GameManager.Storage);
+		Place(Platform.InteractionObject.Cone, new Vector3(X + 2f, 0f, 0f));
 		HealthFX flash = GameManager.Player.GetComponent<HealthFX>();
 		Assert.True(WaitFor(() => flash.enabled && Find("HitParticles(Clone)") != null, 1f));
 		Assert.Equal(2, Health.Lives);
 		// A second hit while it flashes makes the flash last on past the first one's end.
 		Wait(1f);
-		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Cone), new Vector3(X + 2f, 0f, 0f), Quaternion.identity, GameManager.Storage);
+		Place(Platform.InteractionObject.Cone, new Vector3(X + 2f, 0f, 0f));
 		Assert.True(WaitFor(() => Health.Lives == 1, 1f));
 		Wait(1f);
 		Assert.True(flash.enabled);
@@ -74,8 +80,8 @@ public class Game : Fixture
 		StartRun();
 		Wait(1f);
 		Vector3 ahead = new Vector3(X + 8f, 0f, 0f);
-		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Cone), ahead, Quaternion.identity, GameManager.Storage);
-		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.Headphone), ahead + new Vector3(0f, 4f, 0f), Quaternion.identity, GameManager.Storage);
+		Place(Platform.InteractionObject.Cone, ahead);
+		Place(Platform.InteractionObject.Headphone, ahead + new Vector3(0f, 4f, 0f));
 		Assert.True(WaitFor(() => Profile.HeadphoneCollected && Health.Lives == 2, 2f));
 	}
 
@@ -183,7 +189,7 @@ public class Game : Fixture
 		Send("HUD", "OnPowerUpResumeClicked");
 		Assert.Equal(1f, Time.timeScale);
 		// A note above the runner's reach comes to it.
-		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.MusicNote), new Vector3(X + 4f, 3.5f, 0f), Quaternion.identity, GameManager.Storage);
+		Place(Platform.InteractionObject.MusicNote, new Vector3(X + 4f, 3.5f, 0f));
 		int score = GameManager.Score;
 		Assert.True(WaitFor(() => GameManager.Score > score, 2f));
 	}
@@ -230,7 +236,7 @@ public class Game : Fixture
 	{
 		StartRun();
 		Wait(1f);
-		Spawner.Spawn(PlatformObjectManager.GetPrefab(Platform.InteractionObject.SpecialBox), new Vector3(X + 3f, 1.5f, 0f), Quaternion.identity, GameManager.Storage);
+		Place(Platform.InteractionObject.SpecialBox, new Vector3(X + 3f, 1.5f, 0f));
 		Dash dash = GameManager.Player.GetComponent<Dash>();
 		float x = X;
 		Assert.True(WaitFor(() => dash.enabled, 1f));

@@ -64,7 +64,7 @@ public class Rules : Fixture
 		StartRun();
 		// Far past the last box one more is placed; just past that one, none.
 		float x = GameManager.Player.transform.position.x;
-		foreach (float ahead in new[] { 500f, 10f }) {
+		foreach (var (ahead, boxes) in new[] { (500f, 1), (10f, 0) }) {
 			x += ahead;
 			GameObject platform = Scenes.New("Platform", null, x, 0f);
 			platform.active = false;
@@ -75,7 +75,7 @@ public class Rules : Fixture
 			platform.SetActiveRecursively(true);
 			position.Created();
 			Wait(0.5f);
-			Assert.Equal(ahead > 100f ? 1 : 0, floor.GetComponentsInChildren<SpecialBoxCollected>().Length);
+			Assert.Equal(boxes, floor.GetComponentsInChildren<SpecialBoxCollected>().Length);
 		}
 	}
 
