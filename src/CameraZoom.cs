@@ -86,7 +86,7 @@ public class CameraZoom : MonoBehaviour
 		this.cameraTransform.position = position;
 		if (this.currentTime > this.timeToZoomIn + this.timeToZoomOut + this.timeInZoom)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 }

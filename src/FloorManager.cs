@@ -19,11 +19,11 @@ public class FloorManager : MonoBehaviour
 	{
 		get
 		{
-			if (FloorManager._instance == null)
+			if (_instance == null)
 			{
-				FloorManager._instance = (FloorManager)UnityEngine.Object.FindObjectOfType(typeof(FloorManager));
+				_instance = (FloorManager)FindObjectOfType(typeof(FloorManager));
 			}
-			return FloorManager._instance;
+			return _instance;
 		}
 	}
 	
@@ -31,42 +31,42 @@ public class FloorManager : MonoBehaviour
 	{
 		get
 		{
-			if (FloorManager.Instance == null)
+			if (Instance == null)
 			{
 				return Platform.Floor.Street;
 			}
-			return FloorManager.Instance.floor;
+			return Instance.floor;
 		}
 		private set
 		{
-			if (FloorManager.Instance == null)
+			if (Instance == null)
 			{
 				return;
 			}
 			// Listeners are notified only on a real change. Setting the same floor again does
 			// nothing.
-			if (FloorManager.Instance.floor == value)
+			if (Instance.floor == value)
 			{
 				return;
 			}
-			FloorManager.Instance.floor = value;
+			Instance.floor = value;
 			// Returning to the street restarts elevator spacing from the player's current x.
-			if (FloorManager.Instance.floor == Platform.Floor.Street)
+			if (Instance.floor == Platform.Floor.Street)
 			{
-				FloorManager.Instance.lastShowed = FloorManager.Instance.playerTransform.position.x;
+				Instance.lastShowed = Instance.playerTransform.position.x;
 			}
 			
-			if (FloorManager.OnFloorChanged != null)
+			if (OnFloorChanged != null)
 			{
-				FloorManager.OnFloorChanged(FloorManager.Instance.floor);
+				OnFloorChanged(Instance.floor);
 			}
 		}
 	}
 	
 	private void Awake()
 	{
-		GameCycle.OnGameReset += new Action(this.OnGameReset);
-		FloorTransition.OnEnd += new Action(this.OnTransitionEnd);
+		GameCycle.OnGameReset += OnGameReset;
+		FloorTransition.OnEnd += OnTransitionEnd;
 	}
 	
 	private void Start()
@@ -74,14 +74,14 @@ public class FloorManager : MonoBehaviour
 		// lastShowed is set directly here, because the setter may skip its own update when the
 		// floor is already Street.
 		this.lastShowed = GameManager.Player.transform.position.x;
-		FloorManager.CurrentFloor = Platform.Floor.Street;
+		CurrentFloor = Platform.Floor.Street;
 		this.playerTransform = GameManager.Player.transform;
 	}
 	
 	private void OnDestroy()
 	{
-		GameCycle.OnGameReset -= new Action(this.OnGameReset);
-		FloorTransition.OnEnd -= new Action(this.OnTransitionEnd);
+		GameCycle.OnGameReset -= OnGameReset;
+		FloorTransition.OnEnd -= OnTransitionEnd;
 	}
 	
 	private void OnGameReset()
@@ -93,13 +93,13 @@ public class FloorManager : MonoBehaviour
 	private void OnTransitionEnd()
 	{
 		// The floor only changes once the transition has finished, not when ToNext is called.
-		FloorManager.CurrentFloor = FloorManager.Instance.nextFloor;
+		CurrentFloor = Instance.nextFloor;
 	}
 	
 	public static void ToNext()
 	{
-		FloorManager.Instance.nextFloor = ((FloorManager.CurrentFloor != Platform.Floor.Building) ? Platform.Floor.Building : Platform.Floor.Street);
-		FloorTransition.StartTransition(FloorManager.Instance.nextFloor);
+		Instance.nextFloor = ((CurrentFloor != Platform.Floor.Building) ? Platform.Floor.Building : Platform.Floor.Street);
+		FloorTransition.StartTransition(Instance.nextFloor);
 	}
 	
 	/// <summary>
@@ -109,13 +109,13 @@ public class FloorManager : MonoBehaviour
 	public static bool AllowedToShowElevator(ExtensionActivator activator)
 	{
 		return activator.IsEmpty && 
-			FloorManager.CurrentFloor == Platform.Floor.Street && 
-			activator.cachedTransform.position.x - FloorManager.Instance.lastShowed >= LevelManager.CurrentLevel.ElevatorInterval;
+			CurrentFloor == Platform.Floor.Street && 
+			activator.cachedTransform.position.x - Instance.lastShowed >= LevelManager.CurrentLevel.ElevatorInterval;
 	}
 	
 	public static void ElevatorShowed(ExtensionActivator activator)
 	{
-		FloorManager.Instance.lastShowed = activator.cachedTransform.position.x;
+		Instance.lastShowed = activator.cachedTransform.position.x;
 	}
 	
 	/// <summary>
@@ -123,12 +123,12 @@ public class FloorManager : MonoBehaviour
 	/// </summary>
 	public static void ElevatorUsed(ExtensionActivator activatorUsed)
 	{
-		foreach (GameObject gameObject in PlatformManager.PlatformQueue)
+		foreach (GameObject platform in PlatformManager.PlatformQueue)
 		{
-			ExtensionActivator componentInChildren = gameObject.GetComponentInChildren<ExtensionActivator>();
-			if (!(componentInChildren == null) && !(componentInChildren == activatorUsed))
+			ExtensionActivator activator = platform.GetComponentInChildren<ExtensionActivator>();
+			if (activator != null && activator != activatorUsed)
 			{
-				componentInChildren.ElevatorVisible(false);
+				activator.ElevatorVisible(false);
 			}
 		}
 	}

@@ -20,17 +20,17 @@ public class FloorTransition : MonoBehaviour
 	{
 		get
 		{
-			if (FloorTransition._instance == null)
+			if (_instance == null)
 			{
-				FloorTransition._instance = (FloorTransition)UnityEngine.Object.FindObjectOfType(typeof(FloorTransition));
+				_instance = (FloorTransition)FindObjectOfType(typeof(FloorTransition));
 			}
-			return FloorTransition._instance;
+			return _instance;
 		}
 	}
 
 	private void Awake()
 	{
-		this.fx = base.GetComponent<TransformingFX>();
+		this.fx = GetComponent<TransformingFX>();
 	}
 
 	/// <summary>
@@ -39,19 +39,19 @@ public class FloorTransition : MonoBehaviour
 	/// </summary>
 	public static void StartTransition(Platform.Floor floor)
 	{
-		if (FloorTransition.Instance.playing)
+		if (Instance.playing)
 		{
 			return;
 		}
-		FloorTransition.Instance.StartCoroutine(FloorTransition.Instance.Play());
+		Instance.StartCoroutine(Instance.Play());
 	}
 
 	private IEnumerator Play()
 	{
 		this.playing = true;
-		if (FloorTransition.OnBegin != null)
+		if (OnBegin != null)
 		{
-			FloorTransition.OnBegin();
+			OnBegin();
 		}
 		// A fall out of the building is not a death: the player is put back on the current
 		// platform, or on the next one when the fall was past its end, while the effect hides the move.
@@ -73,9 +73,9 @@ public class FloorTransition : MonoBehaviour
 			yield return null;
 		}
 		this.playing = false;
-		if (FloorTransition.OnEnd != null)
+		if (OnEnd != null)
 		{
-			FloorTransition.OnEnd();
+			OnEnd();
 		}
 	}
 }

@@ -40,11 +40,11 @@ public class GameCycle : MonoBehaviour
 	{
 		get
 		{
-			if (GameCycle._instance == null)
+			if (_instance == null)
 			{
-				GameCycle._instance = (GameCycle)UnityEngine.Object.FindObjectOfType(typeof(GameCycle));
+				_instance = (GameCycle)FindObjectOfType(typeof(GameCycle));
 			}
-			return GameCycle._instance;
+			return _instance;
 		}
 	}
 	
@@ -52,12 +52,12 @@ public class GameCycle : MonoBehaviour
 	{
 		get
 		{
-			if (GameCycle.Instance == null)
+			if (Instance == null)
 			{
 				return 0f;
 			}
 			// Once the run ends, the duration stays fixed at the game-over moment.
-			return (!GameCycle.playing) ? (GameCycle.Instance.lastGameTime - GameCycle.Instance.startGameTime) : (Time.time - GameCycle.Instance.startGameTime);
+			return playing ? (Time.time - Instance.startGameTime) : (Instance.lastGameTime - Instance.startGameTime);
 		}
 	}
 	
@@ -71,9 +71,9 @@ public class GameCycle : MonoBehaviour
 	/// </summary>
 	private IEnumerator Start()
 	{
-		if (GameCycle.OnGameLoaded != null)
+		if (OnGameLoaded != null)
 		{
-			GameCycle.OnGameLoaded();
+			OnGameLoaded();
 		}
 		yield return null;
 		this.Pause();
@@ -83,111 +83,111 @@ public class GameCycle : MonoBehaviour
 	{
 		// timeScale is restored so a following scene does not stay frozen at 0.
 		Time.timeScale = this.timeScale;
-		if (GameCycle.OnGameUnloaded != null)
+		if (OnGameUnloaded != null)
 		{
-			GameCycle.OnGameUnloaded();
+			OnGameUnloaded();
 		}
 	}
 	
 	public static void InitGame(GameMode gameMode)
 	{
-		if (GameCycle.Instance == null)
+		if (Instance == null)
 		{
 			return;
 		}
 		// playing is set before the listeners run, so they see an active run.
-		GameCycle.playing = true;
-		GameCycle.Instance.startGameTime = Time.time;
-		GameCycle.Instance.Play();
-		if (GameCycle.OnGameInit != null)
+		playing = true;
+		Instance.startGameTime = Time.time;
+		Instance.Play();
+		if (OnGameInit != null)
 		{
-			GameCycle.OnGameInit(gameMode);
+			OnGameInit(gameMode);
 		}
 	}
 	
 	public static void ResetGame()
 	{
-		if (GameCycle.Instance == null)
+		if (Instance == null)
 		{
 			return;
 		}
-		GameCycle.Instance.Pause();
-		if (GameCycle.OnGameReset != null)
+		Instance.Pause();
+		if (OnGameReset != null)
 		{
-			GameCycle.OnGameReset();
+			OnGameReset();
 		}
 	}
 	
 	public static void PauseGame()
 	{
-		if (GameCycle.Instance == null)
+		if (Instance == null)
 		{
 			return;
 		}
-		GameCycle.Instance.Pause();
-		if (GameCycle.OnGamePaused != null)
+		Instance.Pause();
+		if (OnGamePaused != null)
 		{
-			GameCycle.OnGamePaused();
+			OnGamePaused();
 		}
 	}
 	
 	public static void ResumeGame()
 	{
-		if (GameCycle.Instance == null)
+		if (Instance == null)
 		{
 			return;
 		}
-		GameCycle.Instance.Play();
-		if (GameCycle.OnGameResumed != null)
+		Instance.Play();
+		if (OnGameResumed != null)
 		{
-			GameCycle.OnGameResumed();
+			OnGameResumed();
 		}
 	}
 	
 	public static void QuitGame()
 	{
-		if (GameCycle.OnGameQuit != null)
+		if (OnGameQuit != null)
 		{
-			GameCycle.OnGameQuit();
+			OnGameQuit();
 		}
 	}
 	
 	public static void GameOver(bool wait)
 	{
-		if (GameCycle.Instance == null)
+		if (Instance == null)
 		{
 			return;
 		}
 		// Duration is frozen here, but time keeps running through the optional wait until
 		// WaitAndGameOver pauses it.
-		GameCycle.playing = false;
-		GameCycle.Instance.lastGameTime = Time.time;
-		GameCycle.Instance.StartCoroutine(GameCycle.Instance.WaitAndGameOver((!wait) ? 0f : GameCycle.Instance.timeToGameOver));
+		playing = false;
+		Instance.lastGameTime = Time.time;
+		Instance.StartCoroutine(Instance.WaitAndGameOver(wait ? Instance.timeToGameOver : 0f));
 	}
 	
 	public static void ChangeGameMode(GameMode gameMode)
 	{
-		if (GameCycle.Instance == null)
+		if (Instance == null)
 		{
 			return;
 		}
-		if (GameCycle.OnGameModeChanged != null)
+		if (OnGameModeChanged != null)
 		{
-			GameCycle.OnGameModeChanged(gameMode);
+			OnGameModeChanged(gameMode);
 		}
 	}
 	
 	private void Pause()
 	{
 		Time.timeScale = 0f;
-		GameCycle.paused = true;
+		paused = true;
 	}
 	
 	private void Play()
 	{
 		Time.timeScale = this.timeScale;
-		GameCycle.paused = false;
-		GameCycle.playing = true;
+		paused = false;
+		playing = true;
 	}
 	
 	private IEnumerator WaitAndGameOver(float waitTime)
@@ -195,20 +195,19 @@ public class GameCycle : MonoBehaviour
 		yield return new WaitForSeconds(waitTime);
 		// Pausing and disabling come before OnGameOver, so listeners see a stopped game.
 		this.Pause();
-		GameCycle.playing = false;
-		base.enabled = false;
-		if (GameCycle.OnGameOver != null)
+		playing = false;
+		enabled = false;
+		if (OnGameOver != null)
 		{
-			GameCycle.OnGameOver();
+			OnGameOver();
 		}
-		yield break;
 	}
 	
 	private void OnApplicationPause()
 	{
 		// Only an active, unpaused run is paused, so OnGamePaused is not raised twice or after
 		// game over.
-		if (GameCycle.playing && !GameCycle.paused)
+		if (playing && !paused)
 		{
 			GameCycle.PauseGame();
 		}

@@ -26,7 +26,7 @@ public class MaterialOffset : MonoBehaviour
 	{
 		if (!this.material)
 		{
-			this.material = base.renderer.material;
+			this.material = renderer.material;
 		}
 		this.direction.Normalize();
 	}

@@ -22,9 +22,9 @@ public class PingPongColor : MonoBehaviour
 		{
 			this.colorNameInShader = "_Color";
 		}
-		if (!this.material && base.renderer)
+		if (!this.material && renderer)
 		{
-			this.material = base.renderer.material;
+			this.material = renderer.material;
 		}
 	}
 	
@@ -32,10 +32,10 @@ public class PingPongColor : MonoBehaviour
 	{
 		// The value can pass 1 slightly on the last frame. Color.Lerp clamps it, and the direction
 		// then flips.
-		float num = (Time.time - this.initTime) / this.lerpTime;
-		Color color = (!this.goingToColor) ? Color.Lerp(this.toColor, this.fromColor, num) : Color.Lerp(this.fromColor, this.toColor, num);
+		float t = (Time.time - this.initTime) / this.lerpTime;
+		Color color = this.goingToColor ? Color.Lerp(this.fromColor, this.toColor, t) : Color.Lerp(this.toColor, this.fromColor, t);
 		this.material.SetColor(this.colorNameInShader, color);
-		if (num >= 1f)
+		if (t >= 1f)
 		{
 			this.goingToColor = !this.goingToColor;
 			this.initTime = Time.time;

@@ -105,7 +105,6 @@ public class PlatformInteraction : MonoBehaviour
 			}
 			yield return new WaitForSeconds(time);
 		}
-		yield break;
 	}
 
 	IEnumerator SpawnSpecialObject(Platform.InteractionObject type, Spot spot, float time)
@@ -127,7 +126,6 @@ public class PlatformInteraction : MonoBehaviour
 			Create(draw.Type, draw.Positions);
 		}
 		yield return new WaitForSeconds(time);
-		yield break;
 	}
 
 	IEnumerator SpawnPowerUp(float time)
@@ -158,7 +156,6 @@ public class PlatformInteraction : MonoBehaviour
 			PowerUpsGiver.GivePowerUp(position);
 		}
 		yield return new WaitForSeconds(time);
-		yield break;
 	}
 
 	protected void Create(Platform.InteractionObject type, List<Vector3> positions)

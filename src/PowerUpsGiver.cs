@@ -33,30 +33,30 @@ public class PowerUpsGiver : MonoBehaviour
 	{
 		get
 		{
-			if (!PowerUpsGiver.instance)
+			if (!instance)
 			{
-				PowerUpsGiver.instance = (PowerUpsGiver)UnityEngine.Object.FindObjectOfType(typeof(PowerUpsGiver));
+				instance = (PowerUpsGiver)FindObjectOfType(typeof(PowerUpsGiver));
 			}
-			if (!PowerUpsGiver.instance)
+			if (!instance)
 			{
 				Debug.LogError("PowerUpsGiver not loaded");
 			}
-			return PowerUpsGiver.instance;
+			return instance;
 		}
 	}
 	
 	private void Awake()
 	{
-		GameCycle.OnGameInit += new Action<GameMode>(this.OnGameInit);
-		GameManager.OnHeadphoneCollected += new Action(this.OnHeadphoneCollected);
-		GameManager.OnBootsCollected += new Action(this.OnBootsCollected);
+		GameCycle.OnGameInit += OnGameInit;
+		GameManager.OnHeadphoneCollected += OnHeadphoneCollected;
+		GameManager.OnBootsCollected += OnBootsCollected;
 	}
 	
 	private void OnDestroy()
 	{
-		GameCycle.OnGameInit -= new Action<GameMode>(this.OnGameInit);
-		GameManager.OnHeadphoneCollected -= new Action(this.OnHeadphoneCollected);
-		GameManager.OnBootsCollected -= new Action(this.OnBootsCollected);
+		GameCycle.OnGameInit -= OnGameInit;
+		GameManager.OnHeadphoneCollected -= OnHeadphoneCollected;
+		GameManager.OnBootsCollected -= OnBootsCollected;
 	}
 	
 	private void OnGameInit(GameMode gameMode)
@@ -107,10 +107,10 @@ public class PowerUpsGiver : MonoBehaviour
 		this.boots.cameraZoom.enabled = true;
 	}
 	
-	private void GivePowerUpOnEasyPosition(Platform.InteractionObject obj)
+	private void GivePowerUpOnEasyPosition(Platform.InteractionObject type)
 	{
-		this.type = obj;
-		PowerUpsGiver.GivePowerUp(this.easyPosition.position);
+		this.type = type;
+		GivePowerUp(this.easyPosition.position);
 	}
 	
 	/// <summary>
@@ -120,32 +120,32 @@ public class PowerUpsGiver : MonoBehaviour
 	private float GetMedian(List<int> values)
 	{
 		values.Sort();
-		int num = Mathf.FloorToInt((float)values.Count * 0.5f);
-		return (float)((values.Count % 2 != 0) ? values[num] : ((values[num] + values[num - 1]) * 0.5f));
+		int middle = Mathf.FloorToInt(values.Count * 0.5f);
+		return (values.Count % 2 != 0) ? values[middle] : ((values[middle] + values[middle - 1]) * 0.5f);
 	}
 	
 	public static bool CanGivePowerUp(out float distance)
 	{
-		distance = PowerUpsGiver.Instance.distance;
-		return PowerUpsGiver.Instance.distance != -1f;
+		distance = Instance.distance;
+		return Instance.distance != -1f;
 	}
 	
 	public static void GivePowerUp(Vector3 position)
 	{
 		// The power-up spawns 15 units above the given point.
 		position.y += 15f;
-		GameObject gameObject = null;
-		switch (PowerUpsGiver.Instance.type)
+		GameObject prefab = null;
+		switch (Instance.type)
 		{
 		case Platform.InteractionObject.Headphone:
-			gameObject = PlatformObjectManager.GetPrefab(Platform.InteractionObject.Headphone);
+			prefab = PlatformObjectManager.GetPrefab(Platform.InteractionObject.Headphone);
 			break;
 		case Platform.InteractionObject.Boots:
-			gameObject = PlatformObjectManager.GetPrefab(Platform.InteractionObject.Boots);
+			prefab = PlatformObjectManager.GetPrefab(Platform.InteractionObject.Boots);
 			break;
 		}
-		Spawner.Spawn(gameObject, position, gameObject.transform.rotation, GameManager.Storage);
+		Spawner.Spawn(prefab, position, prefab.transform.rotation, GameManager.Storage);
 		// Clearing the distance means the pending power-up is placed at most once per run.
-		PowerUpsGiver.Instance.distance = -1f;
+		Instance.distance = -1f;
 	}
 }

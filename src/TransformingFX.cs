@@ -24,11 +24,11 @@ public class TransformingFX : MonoBehaviour
 	{
 		get
 		{
-			if (TransformingFX._instance == null)
+			if (_instance == null)
 			{
-				TransformingFX._instance = (TransformingFX)UnityEngine.Object.FindObjectOfType(typeof(TransformingFX));
+				_instance = (TransformingFX)FindObjectOfType(typeof(TransformingFX));
 			}
-			return TransformingFX._instance;
+			return _instance;
 		}
 	}
 	
@@ -39,13 +39,13 @@ public class TransformingFX : MonoBehaviour
 		// then eases back for the final second.
 		this.currentTime = this.time;
 		this.mainCameraRoot.SetActiveRecursively(false);
-		base.camera.enabled = true;
+		camera.enabled = true;
 		this.objectsRoot.SetActiveRecursively(true);
 		this.moveController.enabled = false;
 		// The rigidbody is made kinematic so physics does not move the frozen player.
 		this.moveController.rigidbody.isKinematic = true;
-		base.transform.position = this.mainCameraRoot.transform.position;
-		this.cameraStartPosition = base.transform.position;
+		transform.position = this.mainCameraRoot.transform.position;
+		this.cameraStartPosition = transform.position;
 	}
 	
 	/// <summary>
@@ -62,16 +62,16 @@ public class TransformingFX : MonoBehaviour
 		{
 			this.objectsRoot.SetActiveRecursively(false);
 		}
-		if (base.camera)
+		if (camera)
 		{
-			base.camera.enabled = false;
+			camera.enabled = false;
 		}
 		if (this.moveController)
 		{
 			this.moveController.rigidbody.isKinematic = false;
 			this.moveController.enabled = true;
 		}
-		base.CancelInvoke();
+		CancelInvoke();
 	}
 	
 	private void Update()
@@ -85,10 +85,10 @@ public class TransformingFX : MonoBehaviour
 		material.mainTextureOffset = mainTextureOffset;
 		if (this.playerNear)
 		{
-			Vector3 b = this.moveController.transform.position + this.cameraToPlayerOffset;
+			Vector3 target = this.moveController.transform.position + this.cameraToPlayerOffset;
 			// Lerping by deltaTime * speed moves a fraction of the remaining distance each frame,
 			// which gives an easing approach rather than a fixed duration.
-			base.transform.position = Vector3.Lerp(base.transform.position, b, Time.deltaTime * this.cameraMoveSpeed);
+			transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime * this.cameraMoveSpeed);
 			if (this.currentTime < 1f)
 			{
 				this.playerNear = false;
@@ -96,16 +96,16 @@ public class TransformingFX : MonoBehaviour
 		}
 		else
 		{
-			base.transform.position = Vector3.Lerp(base.transform.position, this.cameraStartPosition, Time.deltaTime * this.cameraMoveSpeed);
+			transform.position = Vector3.Lerp(transform.position, this.cameraStartPosition, Time.deltaTime * this.cameraMoveSpeed);
 		}
 		if (this.currentTime < 0f)
 		{
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 	
 	public static void Init()
 	{
-		TransformingFX.Instance.enabled = true;
+		Instance.enabled = true;
 	}
 }
