@@ -5,15 +5,13 @@ public class Boots : ChargedPowerUp {
 	
 	protected override void ActiveEffect (bool active) {
 		collider.enabled = active;
-		
-		int temp;
 
 		if(active) {
 			// One extra jump while active, capped at the number of jump motors.
-			moveController.JumpCount = Mathf.Min(moveController.jumps.Count, (temp = ++moveController.JumpCount));
+			moveController.JumpCount = Mathf.Min(moveController.jumps.Count, ++moveController.JumpCount);
 		} else {
 			// Removes that jump again, never going below one.
-			moveController.JumpCount = Mathf.Max(1, (temp = --moveController.JumpCount));
+			moveController.JumpCount = Mathf.Max(1, --moveController.JumpCount);
 		}
 	}
 }

@@ -369,17 +369,14 @@ public class MissionManager : MonoBehaviour
             var groupsObj = new GameObject(missionName);
             groupsObj.transform.parent = transform;
 
-            var missionObject = groupsObj.AddComponent<MissionGroup>();
+            var missionGroup = groupsObj.AddComponent<MissionGroup>();
 
 		    // initialize mission
-			missionObject.title = missionName;
+			missionGroup.title = missionName;
 			for (var j = 1; j < LEVELS + 1; j++)
 			{
-                // complete ID
-			    var id = j;
-
                 // serialized list index
-                var index = (id - 1) * missionClasses.Count + i;
+                var index = (j - 1) * missionClasses.Count + i;
 				// Ordered by level first: class i at level j goes to (j - 1) * 9 + i, so
 				// DoubleJumper level 2 lands at index 15.
 				missionsArray[index] = missionName + j;

@@ -5,7 +5,7 @@ using System.Linq;
 
 public class PlatformSelector : MonoBehaviour 
 {
-	private MoveController playerMotor;
+	private MoveController moveController;
 
 	[System.Serializable]
 	public class Weights
@@ -98,7 +98,7 @@ public class PlatformSelector : MonoBehaviour
 		positions.Add(Platform.Position.Up, weights.up);
 		positions.Add(Platform.Position.Down, weights.down);
 		positions.Add(Platform.Position.Far, weights.far);
-		playerMotor = GameManager.Player.GetComponent<MoveController>();
+		moveController = GameManager.Player.GetComponent<MoveController>();
 	}
 
 	/// <summary>
@@ -149,10 +149,10 @@ public class PlatformSelector : MonoBehaviour
 	/// </summary>
 	private Vector2 Up(Vector2 initialPosition)
 	{
-		float vx = playerMotor.HorizontalSpeed;
-		float vy = playerMotor.VerticalSpeed;
+		float vx = moveController.HorizontalSpeed;
+		float vy = moveController.VerticalSpeed;
 		float gravity = Physics.gravity.y;
-		float jumpHeight = playerMotor.JumpHeight;
+		float jumpHeight = moveController.JumpHeight;
 		float y1 = Rand(0.0f, Mathf.Min(jumpHeight, PlatformManager.SpawnBounds.size.y * 0.4f));
 		if (initialPosition.y + y1 > PlatformManager.SpawnBounds.max.y)
 		{
@@ -190,8 +190,8 @@ public class PlatformSelector : MonoBehaviour
 	
 	private Vector2 Down(Vector2 initialPosition)
 	{
-		float vx = playerMotor.HorizontalSpeed;
-		float vy = playerMotor.VerticalSpeed;
+		float vx = moveController.HorizontalSpeed;
+		float vy = moveController.VerticalSpeed;
 		float gravity = Physics.gravity.y;
 		// Drops by up to 40% of the spawn bounds height, but never below their bottom.
 		float y1 = Rand(0.0f, Mathf.Max(PlatformManager.SpawnBounds.min.y - initialPosition.y, -PlatformManager.SpawnBounds.size.y * 0.4f));
@@ -217,8 +217,8 @@ public class PlatformSelector : MonoBehaviour
 	/// </summary>
 	private Vector2 Far(Vector2 initialPosition)
 	{
-		float vx = playerMotor.HorizontalSpeed;
-		float vy = playerMotor.VerticalSpeed;
+		float vx = moveController.HorizontalSpeed;
+		float vy = moveController.VerticalSpeed;
 		float gravity = Physics.gravity.y;
 		float y1 = 0.0f;
 		float x1 = 0.0f;

@@ -10,9 +10,8 @@ public class SignalSender
 
 	public SignalSender(GameObject go, bool onlyOnce)
 	{
-		var item = new ReceiverItem(go);
 		receivers = new ReceiverItem[1];
-		receivers[0] = item;
+		receivers[0] = new ReceiverItem(go);
 		this.onlyOnce = onlyOnce;
 	}
 	
