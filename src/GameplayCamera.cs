@@ -220,7 +220,7 @@ public class GameplayCamera : MonoBehaviour
 	
 	public void Reset()
 	{
-		cachedTransform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+		cachedTransform.rotation = Quaternion.identity;
 		UpdatePosition(true);
 	}
 	

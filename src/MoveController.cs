@@ -63,7 +63,7 @@ public class MoveController : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		motor.MovementDirection = new Vector3(1, 0, 0);
+		motor.MovementDirection = Vector3.right;
 		motor.Move = true;
 	}
 

@@ -159,7 +159,7 @@ public class UIChooseCharacterManager : MonoBehaviour {
 
 		int playerNumber = 1;
 		if(players[playerNumber].purchased){
-			this.SelectedPlayer = 1;
+			this.SelectedPlayer = playerNumber;
 			Play();
 		} else {
 			BuyPlayer(playerNumber);
@@ -246,11 +246,11 @@ public class UIChooseCharacterManager : MonoBehaviour {
 		// Price is stored as text; int.Parse throws if it is not a whole number.
 		if(Wallet.HasCoins(int.Parse(playerItems[index-1].Price))){
 			string str = ("Do you want to buy this character for " + playerItems[index-1].Price.ToString () + "?");
-			Popup.ShowMessage("Confirms the purchase?",str,new List<Popup.Button>(){new Popup.Button("Confirm",new System.Action(ConfirmedBuyCharacter)),new Popup.Button("Cancel",new System.Action(Canceled))});
+			Popup.ShowMessage("Confirms the purchase?",str,new List<Popup.Button>(){new Popup.Button("Confirm",ConfirmedBuyCharacter),new Popup.Button("Cancel",Canceled)});
 			// Pauses the game while the popup is up; every popup button sets timeScale back to 1.
 			Time.timeScale=0;
 		}else{
-			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",new System.Action(ConfirmedBuyNotes)),new Popup.Button("Cancel",new System.Action(Canceled))});
+			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",ConfirmedBuyNotes),new Popup.Button("Cancel",Canceled)});
 			Time.timeScale=0;
 		}
 	}

@@ -84,7 +84,7 @@ public class UIEquipsManager : MonoBehaviour
 		// When neither stock nor notes cover it, the popup is shown, yet the code below still runs
 		// and tries Buy.
 		if (extraLife.item.Quantity <= 0 && !Wallet.HasCoins(int.Parse(extraLife.item.Price))) {
-			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",new System.Action(ConfirmedExtraLife)),new Popup.Button("Cancel",new System.Action(Canceled))});
+			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",ConfirmedExtraLife),new Popup.Button("Cancel",Canceled)});
 			Time.timeScale=0;
 		}
 		// Uses a held item if there is one, else buys it with notes; on failure the screen stays
@@ -103,7 +103,7 @@ public class UIEquipsManager : MonoBehaviour
 			return;
 		}
 		if (dash.item.Quantity <= 0 && !Wallet.HasCoins(int.Parse(dash.item.Price))) {
-			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",new System.Action(ConfirmedDash)),new Popup.Button("Cancel",new System.Action(Canceled))});
+			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",ConfirmedDash),new Popup.Button("Cancel",Canceled)});
 			Time.timeScale=0;
 		}
 		if (dash.item.quantity > 0 || Buy (dash.item)) {
@@ -122,7 +122,7 @@ public class UIEquipsManager : MonoBehaviour
 			return;
 		}
 		if (extraChance.item.Quantity <= 0 && !Wallet.HasCoins(int.Parse(extraChance.item.Price))) {
-			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",new System.Action(ConfirmedExtraChance)),new Popup.Button("Cancel",new System.Action(Canceled))});
+			Popup.ShowMessage("Get More Notes",message,new List<Popup.Button>(){new Popup.Button("Confirm",ConfirmedExtraChance),new Popup.Button("Cancel",Canceled)});
 			Time.timeScale=0;
 		}
 		if (extraChance.item.quantity > 0 || Buy (extraChance.item)) {
