@@ -24,30 +24,30 @@ public class CameraZoom : MonoBehaviour
 	
 	private void Awake()
 	{
-		this.cameraTransform = this.cameraUsed.transform;
+		cameraTransform = cameraUsed.transform;
 	}
 	
 	private void OnEnable()
 	{
 		// The offset to the player is captured at enable time, so the camera ends up relative to
 		// wherever the player has moved during the zoom.
-		this.playerTransform = GameManager.Player.transform;
-		Time.timeScale = this.timeScale;
-		this.startOffset = this.cameraTransform.position - this.playerTransform.position;
+		playerTransform = GameManager.Player.transform;
+		Time.timeScale = timeScale;
+		startOffset = cameraTransform.position - playerTransform.position;
 		// The gameplay camera is switched off so it does not fight this component over the camera
 		// position. OnDisable turns it back on.
 		GameplayCamera.Instance.enabled = false;
-		this.startTime = Time.realtimeSinceStartup;
-		this.startPosition = this.cameraTransform.position;
-		this.currentTime = 0f;
-		this.zoomOnPlayer = true;
+		startTime = Time.realtimeSinceStartup;
+		startPosition = cameraTransform.position;
+		currentTime = 0f;
+		zoomOnPlayer = true;
 	}
 	
 	private void OnDisable()
 	{
 		// The zoom's time scale goes back to normal, unless something else (a pause, an info
 		// screen) has set its own since.
-		if (Time.timeScale == this.timeScale)
+		if (Time.timeScale == timeScale)
 		{
 			Time.timeScale = 1f;
 		}
@@ -55,9 +55,9 @@ public class CameraZoom : MonoBehaviour
 		{
 			GameplayCamera.Instance.enabled = true;
 		}
-		if (this.cameraTransform)
+		if (cameraTransform)
 		{
-			this.cameraTransform.position = this.playerTransform.position + this.startOffset;
+			cameraTransform.position = playerTransform.position + startOffset;
 		}
 	}
 	
@@ -65,26 +65,26 @@ public class CameraZoom : MonoBehaviour
 	{
 		// The elapsed counter decides when each phase ends. The Lerp factor comes from a separate
 		// start timestamp, and Vector3.Lerp clamps it to 1.
-		this.currentTime += InvokeHelper.DeltaTime;
+		currentTime += InvokeHelper.DeltaTime;
 		Vector3 position;
-		if (this.zoomOnPlayer)
+		if (zoomOnPlayer)
 		{
-			position = Vector3.Lerp(this.startPosition, this.focus.position + this.offset, (InvokeHelper.TotalTime - this.startTime) / this.timeToZoomIn);
-			if (this.currentTime > this.timeToZoomIn + this.timeInZoom)
+			position = Vector3.Lerp(startPosition, focus.position + offset, (InvokeHelper.TotalTime - startTime) / timeToZoomIn);
+			if (currentTime > timeToZoomIn + timeInZoom)
 			{
-				this.zoomOnPlayer = false;
+				zoomOnPlayer = false;
 				// The zoom-out starts from wherever the camera actually is, not from the focus
 				// point.
-				this.startPosition = this.cameraTransform.position;
-				this.startTime = Time.realtimeSinceStartup;
+				startPosition = cameraTransform.position;
+				startTime = Time.realtimeSinceStartup;
 			}
 		}
 		else
 		{
-			position = Vector3.Lerp(this.startPosition, this.playerTransform.position + this.startOffset, (InvokeHelper.TotalTime - this.startTime) / this.timeToZoomOut);
+			position = Vector3.Lerp(startPosition, playerTransform.position + startOffset, (InvokeHelper.TotalTime - startTime) / timeToZoomOut);
 		}
-		this.cameraTransform.position = position;
-		if (this.currentTime > this.timeToZoomIn + this.timeToZoomOut + this.timeInZoom)
+		cameraTransform.position = position;
+		if (currentTime > timeToZoomIn + timeToZoomOut + timeInZoom)
 		{
 			enabled = false;
 		}

@@ -73,9 +73,9 @@ public class FloorManager : MonoBehaviour
 	{
 		// lastShowed is set directly here, because the setter may skip its own update when the
 		// floor is already Street.
-		this.lastShowed = GameManager.Player.transform.position.x;
+		lastShowed = GameManager.Player.transform.position.x;
 		CurrentFloor = Platform.Floor.Street;
-		this.playerTransform = GameManager.Player.transform;
+		playerTransform = GameManager.Player.transform;
 	}
 	
 	private void OnDestroy()
@@ -87,7 +87,7 @@ public class FloorManager : MonoBehaviour
 	private void OnGameReset()
 	{
 		// A reset reuses Start to go back to the street and restart elevator spacing.
-		this.Start();
+		Start();
 	}
 	
 	private void OnTransitionEnd()

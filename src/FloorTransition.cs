@@ -30,7 +30,7 @@ public class FloorTransition : MonoBehaviour
 
 	private void Awake()
 	{
-		this.fx = GetComponent<TransformingFX>();
+		fx = GetComponent<TransformingFX>();
 	}
 
 	/// <summary>
@@ -48,7 +48,7 @@ public class FloorTransition : MonoBehaviour
 
 	private IEnumerator Play()
 	{
-		this.playing = true;
+		playing = true;
 		if (OnBegin != null)
 		{
 			OnBegin();
@@ -68,11 +68,11 @@ public class FloorTransition : MonoBehaviour
 		}
 		TransformingFX.Init();
 		// The effect turns itself off when its time is up.
-		while (this.fx.enabled)
+		while (fx.enabled)
 		{
 			yield return null;
 		}
-		this.playing = false;
+		playing = false;
 		if (OnEnd != null)
 		{
 			OnEnd();

@@ -63,7 +63,7 @@ public class GameCycle : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		this.timeScale = 1f;
+		timeScale = 1f;
 	}
 	
 	/// <summary>
@@ -76,13 +76,13 @@ public class GameCycle : MonoBehaviour
 			OnGameLoaded();
 		}
 		yield return null;
-		this.Pause();
+		Pause();
 	}
 	
 	private void OnDestroy()
 	{
 		// timeScale is restored so a following scene does not stay frozen at 0.
-		Time.timeScale = this.timeScale;
+		Time.timeScale = timeScale;
 		if (OnGameUnloaded != null)
 		{
 			OnGameUnloaded();
@@ -185,7 +185,7 @@ public class GameCycle : MonoBehaviour
 	
 	private void Play()
 	{
-		Time.timeScale = this.timeScale;
+		Time.timeScale = timeScale;
 		paused = false;
 		playing = true;
 	}
@@ -194,7 +194,7 @@ public class GameCycle : MonoBehaviour
 	{
 		yield return new WaitForSeconds(waitTime);
 		// Pausing and disabling come before OnGameOver, so listeners see a stopped game.
-		this.Pause();
+		Pause();
 		playing = false;
 		enabled = false;
 		if (OnGameOver != null)

@@ -18,26 +18,26 @@ public class MaterialOffset : MonoBehaviour
 			{
 				value.Normalize();
 			}
-			this.direction = value;
+			direction = value;
 		}
 	}
 	
 	private void Awake()
 	{
-		if (!this.material)
+		if (!material)
 		{
-			this.material = renderer.material;
+			material = renderer.material;
 		}
-		this.direction.Normalize();
+		direction.Normalize();
 	}
 	
 	private void LateUpdate()
 	{
-		Vector2 mainTextureOffset = this.material.mainTextureOffset;
-		mainTextureOffset += this.direction * this.speed * Time.deltaTime;
-		mainTextureOffset.x = this.Clamp(mainTextureOffset.x);
-		mainTextureOffset.y = this.Clamp(mainTextureOffset.y);
-		this.material.mainTextureOffset = mainTextureOffset;
+		Vector2 mainTextureOffset = material.mainTextureOffset;
+		mainTextureOffset += direction * speed * Time.deltaTime;
+		mainTextureOffset.x = Clamp(mainTextureOffset.x);
+		mainTextureOffset.y = Clamp(mainTextureOffset.y);
+		material.mainTextureOffset = mainTextureOffset;
 	}
 	
 	/// <summary>

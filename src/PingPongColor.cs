@@ -18,13 +18,13 @@ public class PingPongColor : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		if (this.colorNameInShader.Equals(string.Empty))
+		if (colorNameInShader.Equals(string.Empty))
 		{
-			this.colorNameInShader = "_Color";
+			colorNameInShader = "_Color";
 		}
-		if (!this.material && renderer)
+		if (!material && renderer)
 		{
-			this.material = renderer.material;
+			material = renderer.material;
 		}
 	}
 	
@@ -32,20 +32,20 @@ public class PingPongColor : MonoBehaviour
 	{
 		// The value can pass 1 slightly on the last frame. Color.Lerp clamps it, and the direction
 		// then flips.
-		float t = (Time.time - this.initTime) / this.lerpTime;
-		Color color = this.goingToColor ? Color.Lerp(this.fromColor, this.toColor, t) : Color.Lerp(this.toColor, this.fromColor, t);
-		this.material.SetColor(this.colorNameInShader, color);
+		float t = (Time.time - initTime) / lerpTime;
+		Color color = goingToColor ? Color.Lerp(fromColor, toColor, t) : Color.Lerp(toColor, fromColor, t);
+		material.SetColor(colorNameInShader, color);
 		if (t >= 1f)
 		{
-			this.goingToColor = !this.goingToColor;
-			this.initTime = Time.time;
+			goingToColor = !goingToColor;
+			initTime = Time.time;
 		}
 	}
 	
 	private void OnEnable()
 	{
-		this.goingToColor = true;
-		this.initTime = Time.time;
+		goingToColor = true;
+		initTime = Time.time;
 	}
 	
 	/// <summary>
@@ -53,6 +53,6 @@ public class PingPongColor : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
-		this.material.SetColor(this.colorNameInShader, this.originalColor);
+		material.SetColor(colorNameInShader, originalColor);
 	}
 }

@@ -61,7 +61,7 @@ public class PowerUpsGiver : MonoBehaviour
 	
 	private void OnGameInit(GameMode gameMode)
 	{
-		this.distance = -1f;
+		distance = -1f;
 		if (GameMode.Normal != gameMode)
 		{
 			return;
@@ -71,46 +71,46 @@ public class PowerUpsGiver : MonoBehaviour
 			// With more runs recorded than the threshold, the power-up is placed at once at the
 			// easy position. With exactly the threshold, a distance (the median) is stored for
 			// later placement.
-			if (Profile.LatestDistances.Count > this.gamesToGiveHeadphone)
+			if (Profile.LatestDistances.Count > gamesToGiveHeadphone)
 			{
-				this.GivePowerUpOnEasyPosition(Platform.InteractionObject.Headphone);
+				GivePowerUpOnEasyPosition(Platform.InteractionObject.Headphone);
 			}
-			else if (Profile.LatestDistances.Count == this.gamesToGiveHeadphone)
+			else if (Profile.LatestDistances.Count == gamesToGiveHeadphone)
 			{
-				this.type = Platform.InteractionObject.Headphone;
-				this.distance = this.GetMedian(Profile.LatestDistances);
+				type = Platform.InteractionObject.Headphone;
+				distance = GetMedian(Profile.LatestDistances);
 			}
 		}
 		else if (!Profile.BootsCollected)
 		{
-			if (Profile.LatestDistances.Count > this.gamesToGiveBoots)
+			if (Profile.LatestDistances.Count > gamesToGiveBoots)
 			{
-				this.GivePowerUpOnEasyPosition(Platform.InteractionObject.Boots);
+				GivePowerUpOnEasyPosition(Platform.InteractionObject.Boots);
 			}
-			else if (Profile.LatestDistances.Count == this.gamesToGiveBoots)
+			else if (Profile.LatestDistances.Count == gamesToGiveBoots)
 			{
-				this.type = Platform.InteractionObject.Boots;
-				this.distance = this.GetMedian(Profile.LatestDistances);
+				type = Platform.InteractionObject.Boots;
+				distance = GetMedian(Profile.LatestDistances);
 			}
 		}
 	}
 	
 	private void OnHeadphoneCollected()
 	{
-		this.headphone.cameraZoom.focus = this.playerMesh.GetBone(this.headphone.bonePath);
-		this.headphone.cameraZoom.enabled = true;
+		headphone.cameraZoom.focus = playerMesh.GetBone(headphone.bonePath);
+		headphone.cameraZoom.enabled = true;
 	}
 	
 	private void OnBootsCollected()
 	{
-		this.boots.cameraZoom.focus = this.playerMesh.GetBone(this.boots.bonePath);
-		this.boots.cameraZoom.enabled = true;
+		boots.cameraZoom.focus = playerMesh.GetBone(boots.bonePath);
+		boots.cameraZoom.enabled = true;
 	}
 	
 	private void GivePowerUpOnEasyPosition(Platform.InteractionObject type)
 	{
 		this.type = type;
-		GivePowerUp(this.easyPosition.position);
+		GivePowerUp(easyPosition.position);
 	}
 	
 	/// <summary>

@@ -34,18 +34,18 @@ public class TransformingFX : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		this.playerNear = true;
+		playerNear = true;
 		// The countdown runs from time. The camera follows the player until less than 1 remains,
 		// then eases back for the final second.
-		this.currentTime = this.time;
-		this.mainCameraRoot.SetActiveRecursively(false);
+		currentTime = time;
+		mainCameraRoot.SetActiveRecursively(false);
 		camera.enabled = true;
-		this.objectsRoot.SetActiveRecursively(true);
-		this.moveController.enabled = false;
+		objectsRoot.SetActiveRecursively(true);
+		moveController.enabled = false;
 		// The rigidbody is made kinematic so physics does not move the frozen player.
-		this.moveController.rigidbody.isKinematic = true;
-		transform.position = this.mainCameraRoot.transform.position;
-		this.cameraStartPosition = transform.position;
+		moveController.rigidbody.isKinematic = true;
+		transform.position = mainCameraRoot.transform.position;
+		cameraStartPosition = transform.position;
 	}
 	
 	/// <summary>
@@ -54,51 +54,51 @@ public class TransformingFX : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
-		if (this.mainCameraRoot)
+		if (mainCameraRoot)
 		{
-			this.mainCameraRoot.SetActiveRecursively(true);
+			mainCameraRoot.SetActiveRecursively(true);
 		}
-		if (this.objectsRoot)
+		if (objectsRoot)
 		{
-			this.objectsRoot.SetActiveRecursively(false);
+			objectsRoot.SetActiveRecursively(false);
 		}
 		if (camera)
 		{
 			camera.enabled = false;
 		}
-		if (this.moveController)
+		if (moveController)
 		{
-			this.moveController.rigidbody.isKinematic = false;
-			this.moveController.enabled = true;
+			moveController.rigidbody.isKinematic = false;
+			moveController.enabled = true;
 		}
 		CancelInvoke();
 	}
 	
 	private void Update()
 	{
-		this.currentTime -= Time.deltaTime;
-		Material material = this.background.renderer.material;
+		currentTime -= Time.deltaTime;
+		Material material = background.renderer.material;
 		Vector2 mainTextureOffset = material.mainTextureOffset;
-		mainTextureOffset.x += this.backSpeed * Time.deltaTime;
+		mainTextureOffset.x += backSpeed * Time.deltaTime;
 		// Keeps the scroll offset within one unit for a positive backSpeed.
 		mainTextureOffset.x %= 1f;
 		material.mainTextureOffset = mainTextureOffset;
-		if (this.playerNear)
+		if (playerNear)
 		{
-			Vector3 target = this.moveController.transform.position + this.cameraToPlayerOffset;
+			Vector3 target = moveController.transform.position + cameraToPlayerOffset;
 			// Lerping by deltaTime * speed moves a fraction of the remaining distance each frame,
 			// which gives an easing approach rather than a fixed duration.
-			transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime * this.cameraMoveSpeed);
-			if (this.currentTime < 1f)
+			transform.position = Vector3.Lerp(transform.position, target, Time.deltaTime * cameraMoveSpeed);
+			if (currentTime < 1f)
 			{
-				this.playerNear = false;
+				playerNear = false;
 			}
 		}
 		else
 		{
-			transform.position = Vector3.Lerp(transform.position, this.cameraStartPosition, Time.deltaTime * this.cameraMoveSpeed);
+			transform.position = Vector3.Lerp(transform.position, cameraStartPosition, Time.deltaTime * cameraMoveSpeed);
 		}
-		if (this.currentTime < 0f)
+		if (currentTime < 0f)
 		{
 			enabled = false;
 		}
