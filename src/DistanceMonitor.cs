@@ -39,10 +39,10 @@ public class DistanceMonitor : MonoBehaviour {
     }
 
     void Update () {
-        int x = distance;
+        int lastDistance = distance;
         // Truncates toward zero, so 3.9 counts as 3 and -0.5 as 0.
         distance = (int) (cachedTransform.position.x - initialPosition.position.x);
-        if(x != distance) {
+        if(lastDistance != distance) {
             GameManager.PlayerDistance(distance);
         }
     }

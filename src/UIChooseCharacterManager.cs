@@ -245,7 +245,7 @@ public class UIChooseCharacterManager : MonoBehaviour {
 		}
 		// Price is stored as text; int.Parse throws if it is not a whole number.
 		if(Wallet.HasCoins(int.Parse(playerItems[index-1].Price))){
-			string str = ("Do you want to buy this character for " + playerItems[index-1].Price.ToString () + "?");
+			string str = ("Do you want to buy this character for " + playerItems[index-1].Price + "?");
 			Popup.ShowMessage("Confirms the purchase?",str,new List<Popup.Button>(){new Popup.Button("Confirm",ConfirmedBuyCharacter),new Popup.Button("Cancel",Canceled)});
 			// Pauses the game while the popup is up; every popup button sets timeScale back to 1.
 			Time.timeScale=0;
